@@ -18,4 +18,10 @@ namespace PhoneStandIn
             Written?.Invoke(line);
         }
     }
+
+    /// <summary>The chooser task that waits for the host's `choose` (a phone number, say).</summary>
+    public static class Chooser
+    {
+        public static Action<string> Pending;
+    }
 }

@@ -1,0 +1,76 @@
+// Stand-in for the phone's own controls (Microsoft.Phone.Controls): Pivot with its items and
+// events, and LongListSelector; they hold their items and selection for the host.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Windows;
+using System.Windows.Controls;
+
+namespace Microsoft.Phone.Controls
+{
+    public class PivotItemEventArgs : EventArgs
+    {
+        public PivotItemEventArgs(PivotItem item) { Item = item; }
+        public PivotItem Item { get; private set; }
+    }
+
+    public partial class PivotItem : ContentControl
+    {
+        public object Header { get; set; }
+    }
+
+    public partial class Pivot : Selector
+    {
+        public Pivot()
+        {
+            Loaded += (s, e) => { if (SelectedIndex < 0 && Items.Count > 0) SelectedIndex = 0; };
+        }
+
+        public object Title { get; set; }
+        public DataTemplate HeaderTemplate { get; set; }
+        public DataTemplate TitleTemplate { get; set; }
+        public event EventHandler<PivotItemEventArgs> LoadedPivotItem;
+        public event EventHandler<PivotItemEventArgs> LoadingPivotItem;
+        public event EventHandler<PivotItemEventArgs> UnloadedPivotItem;
+        public event EventHandler<PivotItemEventArgs> UnloadingPivotItem;
+
+        protected override void OnSelectionChanged(SelectionChangedEventArgs e)
+        {
+            foreach (var old in e.RemovedItems) if (old is PivotItem) UnloadedPivotItem?.Invoke(this, new PivotItemEventArgs((PivotItem)old));
+            foreach (var now in e.AddedItems) if (now is PivotItem) LoadingPivotItem?.Invoke(this, new PivotItemEventArgs((PivotItem)now));
+            base.OnSelectionChanged(e);
+            foreach (var now in e.AddedItems) if (now is PivotItem) LoadedPivotItem?.Invoke(this, new PivotItemEventArgs((PivotItem)now));
+        }
+    }
+
+    public enum LongListSelectorLayoutMode { List, Grid }
+
+    public partial class LongListSelector : ItemsControl
+    {
+        private object _selectedItem;
+        public new IList ItemsSource { get { return (IList)base.ItemsSource; } set { base.ItemsSource = value; } }
+        public bool IsGroupingEnabled { get; set; }
+        public bool HideEmptyGroups { get; set; }
+        public LongListSelectorLayoutMode LayoutMode { get; set; }
+        public DataTemplate GroupHeaderTemplate { get; set; }
+        public DataTemplate ListHeaderTemplate { get; set; }
+        public DataTemplate ListFooterTemplate { get; set; }
+        public event SelectionChangedEventHandler SelectionChanged;
+
+        public object SelectedItem
+        {
+            get { return _selectedItem; }
+            set
+            {
+                if (Equals(value, _selectedItem)) return;
+                var removed = _selectedItem == null ? new List<object>() : new List<object> { _selectedItem };
+                _selectedItem = value;
+                SelectionChanged?.Invoke(this, new SelectionChangedEventArgs(removed, value == null ? new List<object>() : new List<object> { value }) { OriginalSource = this });
+            }
+        }
+
+        public void ScrollTo(object item) { }
+
+        internal override void OnItemsReloaded() { _selectedItem = null; }
+    }
+}
