@@ -72,7 +72,7 @@ namespace Process.Viewer.WP8
         {
             // Each step divides by 1024 and moves one unit up; for example 1536 gives 1.5 and
             // returns "1.5 KB".
-            string[] DataTypeArray = { "B", "KB", "MB", "GB", "TB", "EB", "ZB", "YB" };
+            string[] DataTypeArray = { "B", "KB", "MB", "GB", "TB", "PB", "EB", "ZB", "YB" };
             double ConvertCmd = ByteLength;
             int DataType = 0;
             // The test is strictly greater, so exactly 1024 bytes stays "1024 B" rather than "1

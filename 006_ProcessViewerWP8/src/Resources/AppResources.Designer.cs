@@ -315,20 +315,18 @@ namespace Process.Viewer.WP8.Resources {
         ///
         ///CPU Core: {9}
         ///
-        ///Memory Manager Pages
-        ///{10} total
-        ///{11} avail pages.
+        ///Memory load: {10}%
         ///
         ///Memory
-        ///{12} total
-        ///{13} available memory
+        ///{11} total
+        ///{12} available memory
         ///
-        ///{14} total virtual memory
-        ///{15} available virtual memory
+        ///{13} total virtual memory
+        ///{14} available virtual memory
         ///
-        ///App Available: {16}
+        ///App Available: {15}
         ///
-        ///System uptime: {17}.
+        ///System uptime: {16}.
         /// </summary>
         public static string SystemInformation {
             get {
