@@ -56,6 +56,9 @@ namespace PhoneStandIn
             var host = new PhoneHost { PartFolder = FindPart(part), Storage = Path.GetFullPath(storage ?? DefaultStorage()) };
             Environment.SetEnvironmentVariable("PHONE_STORAGE", host.Storage);
             HostLog.Lines.Clear();
+            // A new phone: no pinned tiles, nothing scheduled.
+            Microsoft.Phone.Shell.ShellTile.Tiles.Clear();
+            Microsoft.Phone.Scheduler.ScheduledActionService.Actions.Clear();
             host.Launch();
             return host;
         }

@@ -182,7 +182,7 @@ namespace System.Windows.Media.Animation
         public event EventHandler Completed;
         internal void RaiseCompleted() { Completed?.Invoke(this, EventArgs.Empty); }
         /// <summary>Sets what the animation leaves when it ends.</summary>
-        internal virtual void Finish() { }
+        internal virtual void Finish(DependencyObject storyboardTarget) { }
     }
 
     public interface IEasingFunction { double Ease(double normalizedTime); }
@@ -198,9 +198,9 @@ namespace System.Windows.Media.Animation
         public double? By { get; set; }
         public IEasingFunction EasingFunction { get; set; }
 
-        internal override void Finish()
+        internal override void Finish(DependencyObject storyboardTarget)
         {
-            var target = Storyboard.GetTarget(this);
+            var target = Storyboard.GetTarget(this) ?? storyboardTarget;
             var path = Storyboard.GetTargetProperty(this);
             if (target == null || path == null || To == null) return;
             var name = path.Path.Trim('(', ')');
@@ -234,7 +234,7 @@ namespace System.Windows.Media.Animation
             {
                 timer.Stop();
                 if (_stopped) return;
-                foreach (var c in Children) { c.Finish(); c.RaiseCompleted(); }
+                foreach (var c in Children) { c.Finish(GetTarget(this)); c.RaiseCompleted(); }
                 RaiseCompleted();
             };
             _stopped = false;

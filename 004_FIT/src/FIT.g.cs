@@ -1,0 +1,32 @@
+using Microsoft.Phone.Controls;
+using System;
+using System.Windows;
+using System.Windows.Controls;
+
+
+namespace FIT {
+    
+    
+    public partial class MainPage : Microsoft.Phone.Controls.PhoneApplicationPage {
+        
+        internal System.Windows.Controls.Grid LayoutRoot;
+        
+        internal System.Windows.Controls.Grid ContentPanel;
+        
+        internal System.Windows.Controls.ListBox menuList;
+        
+        private bool _contentLoaded;
+        
+        [System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        public void InitializeComponent() {
+            if (_contentLoaded) {
+                return;
+            }
+            _contentLoaded = true;
+            System.Windows.Application.LoadComponent(this, new System.Uri("/FIT;component/FIT.xaml", System.UriKind.Relative));
+            this.LayoutRoot = ((System.Windows.Controls.Grid)(this.FindName("LayoutRoot")));
+            this.ContentPanel = ((System.Windows.Controls.Grid)(this.FindName("ContentPanel")));
+            this.menuList = ((System.Windows.Controls.ListBox)(this.FindName("menuList")));
+        }
+    }
+}
