@@ -29,7 +29,7 @@ namespace PhoneStandIn
                 case "boot": Agent.Call(ServiceAgent.Reason.Boot); break;
                 case "restart-termination": Agent.Call(ServiceAgent.Reason.UnexpectedTermination); break;
                 case "restart-update": Agent.Call(ServiceAgent.Reason.Update); break;
-                default: throw new ArgumentException("An agent takes boot, restart-termination or restart-update");
+                default: throw new CommandException("An agent takes boot, restart-termination or restart-update");
             }
             var store = IsolatedStorageFile.GetUserStoreForApplication();
             foreach (var f in store.GetFileNames())

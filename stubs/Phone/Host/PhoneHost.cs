@@ -22,6 +22,13 @@ namespace PhoneStandIn
     public partial class PhoneHost
     {
         private int _logShown;
+        private static bool _started;
+
+        /// <summary>A command that the host can't carry out (nothing of that name is shown …).</summary>
+        public class CommandException : ArgumentException
+        {
+            public CommandException(string message) : base(message) { }
+        }
 
         public string PartFolder { get; private set; }
         public string Storage { get; private set; }
@@ -55,6 +62,10 @@ namespace PhoneStandIn
         {
             var host = new PhoneHost { PartFolder = FindPart(part), Storage = Path.GetFullPath(storage ?? DefaultStorage()) };
             Environment.SetEnvironmentVariable("PHONE_STORAGE", host.Storage);
+            // .NET keeps the isolated storage's root for the whole process: a second phone in the
+            // same process (the tests) gets that store emptied instead.
+            if (_started) System.IO.IsolatedStorage.IsolatedStorageFile.GetUserStoreForApplication().Remove();
+            _started = true;
             HostLog.Lines.Clear();
             // A new phone: no pinned tiles, nothing scheduled.
             Microsoft.Phone.Shell.ShellTile.Tiles.Clear();
@@ -120,6 +131,7 @@ namespace PhoneStandIn
         private void Do(string verb, string rest)
         {
             if (Agent != null) { AgentCommand(verb); return; }
+            if (!IsRunning && verb != "start") throw new CommandException("The app is not running: `start` starts it again");
             switch (verb)
             {
                 case "tap": Tap(Find(rest)); break;
@@ -142,7 +154,7 @@ namespace PhoneStandIn
                     {
                         var bar = Page == null ? null : Page.ApplicationBar;
                         var item = bar == null ? null : bar.Buttons.Cast<ApplicationBarMenuItem>().Concat(bar.MenuItems.Cast<ApplicationBarMenuItem>()).FirstOrDefault(i => i.Text == rest);
-                        if (item == null) throw new ArgumentException("No app bar item " + rest);
+                        if (item == null) throw new CommandException("No app bar item " + rest);
                         if (item.IsEnabled) item.PerformClick();
                         break;
                     }
@@ -158,7 +170,7 @@ namespace PhoneStandIn
                 case "wait": Dispatcher.Current.Wait(int.Parse(rest)); break;
                 case "close": Close(); break;
                 case "start": HostLog.Write("app: started again"); Launch(); break;
-                default: throw new ArgumentException("Unknown command " + verb);
+                default: throw new CommandException("Unknown command " + verb);
             }
         }
 
@@ -196,7 +208,7 @@ namespace PhoneStandIn
             var all = Shown().ToList();
             return all.OfType<FrameworkElement>().FirstOrDefault(e => e.Name == x)
                 ?? all.FirstOrDefault(e => Screens.OwnText(e) == x)
-                ?? throw new ArgumentException("Nothing shown is named or reads " + x);
+                ?? throw new CommandException("Nothing shown is named or reads " + x);
         }
 
         /// <summary>For `type X TEXT`: the longest prefix of the words that names a shown element.</summary>
@@ -215,7 +227,7 @@ namespace PhoneStandIn
                 return Shown().SkipWhile(s => s != e).FirstOrDefault(s => s is TextBox) ?? e;
             }
             var only = words.Length == 1 ? Shown().FirstOrDefault(s => s is TextBox) : null;
-            if (only == null) throw new ArgumentException("Nothing to type into: " + rest);
+            if (only == null) throw new CommandException("Nothing to type into: " + rest);
             return only;
         }
 

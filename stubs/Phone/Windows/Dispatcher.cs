@@ -58,7 +58,7 @@ namespace System.Windows.Threading
             catch (Exception ex)
             {
                 if (ex is System.Reflection.TargetInvocationException && ex.InnerException != null) ex = ex.InnerException;
-                if (Unhandled == null) throw;
+                if (Unhandled == null || ex is PhoneStandIn.PhoneHost.CommandException) throw;
                 Unhandled(ex);
             }
         }

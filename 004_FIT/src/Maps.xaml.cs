@@ -1,0 +1,15 @@
+using Microsoft.Phone.Controls;
+
+namespace FIT
+{
+    /// <summary>
+    /// Mapy fakulty.
+    /// </summary>
+    public partial class Maps : PhoneApplicationPage
+    {
+        public Maps()
+        {
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,29 @@
+using Microsoft.Phone.Controls;
+using System;
+using System.Windows;
+using System.Windows.Controls;
+
+
+namespace FIT {
+    
+    
+    public partial class ReminderFIT : Microsoft.Phone.Controls.PhoneApplicationPage {
+        
+        internal System.Windows.Controls.StackPanel LayoutRoot;
+        
+        internal System.Windows.Controls.ListBox reminderList;
+        
+        private bool _contentLoaded;
+        
+        [System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        public void InitializeComponent() {
+            if (_contentLoaded) {
+                return;
+            }
+            _contentLoaded = true;
+            System.Windows.Application.LoadComponent(this, new System.Uri("/FIT;component/Reminder/ReminderFIT.xaml", System.UriKind.Relative));
+            this.LayoutRoot = ((System.Windows.Controls.StackPanel)(this.FindName("LayoutRoot")));
+            this.reminderList = ((System.Windows.Controls.ListBox)(this.FindName("reminderList")));
+        }
+    }
+}
