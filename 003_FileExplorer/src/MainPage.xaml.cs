@@ -13,7 +13,7 @@ using System.ComponentModel;
 using System.Windows.Media.Effects;
 using Windows.System;
 using Windows.Storage;
-using Coding4Fun.Toolkit.Controls;
+using Coding4Fun.Phone.Controls;
 using Microsoft.Phone.Info;
 using Microsoft.Phone;
 using BackgroundWebServer;
@@ -266,7 +266,7 @@ namespace FileExplorer
             ip.Show();
         }
 
-        void ip_Completed(object sender, Coding4Fun.Toolkit.Controls.PopUpEventArgs<string, Coding4Fun.Toolkit.Controls.PopUpResult> e)
+        void ip_Completed(object sender, Coding4Fun.Phone.Controls.PopUpEventArgs<string, Coding4Fun.Phone.Controls.PopUpResult> e)
         {
             var path = e.Result;
 

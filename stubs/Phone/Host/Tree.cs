@@ -49,10 +49,11 @@ namespace PhoneStandIn
             return e;
         }
 
-        /// <summary>Shown: the element and every element above it are Visible.</summary>
+        /// <summary>Shown: the element and every element above it are Visible (of a pivot, its selected item).</summary>
         public static bool IsShown(UIElement e)
         {
-            for (; e != null; e = e.VisualParent) if (e.Visibility != Visibility.Visible) return false;
+            for (; e != null; e = e.VisualParent)
+                if (e.Visibility != Visibility.Visible || (e.VisualParent is Microsoft.Phone.Controls.Pivot && ((Microsoft.Phone.Controls.Pivot)e.VisualParent).SelectedItem != e)) return false;
             return true;
         }
     }
