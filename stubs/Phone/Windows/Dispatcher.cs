@@ -14,7 +14,6 @@ namespace System.Windows.Threading
 
         private readonly Queue<Action> _queue = new Queue<Action>();
         private readonly List<DispatcherTimer> _timers = new List<DispatcherTimer>();
-        private int _pendingOperations;
         internal Thread Thread;
         internal readonly UISynchronizationContext Context;
         /// <summary>The host's clock, in milliseconds; `wait` moves it on.</summary>
@@ -49,8 +48,6 @@ namespace System.Windows.Threading
             BeginInvoke(() => d.DynamicInvoke(args));
         }
 
-        internal void OperationStarted() { Interlocked.Increment(ref _pendingOperations); }
-        internal void OperationCompleted() { Interlocked.Decrement(ref _pendingOperations); lock (_queue) Monitor.PulseAll(_queue); }
 
         internal static void Run(Action a)
         {
@@ -82,31 +79,21 @@ namespace System.Windows.Threading
         }
 
         /// <summary>
-        /// Lets ms milliseconds pass: work in the background (downloads, workers) gets up to that
-        /// much real time, and the timers due in that span tick in order.
+        /// Lets ms milliseconds pass: the UI thread runs what is queued (from background work too)
+        /// and the timers that fall due, in order, until that much time has gone by.
         /// </summary>
         public void Wait(int ms)
         {
-            long target = Now + ms;
+            long start = Now, target = Now + ms;
             var started = DateTime.UtcNow;
-            var active = started;
-            Pump();
             while (true)
             {
-                double real = (DateTime.UtcNow - started).TotalMilliseconds;
-                // Background work that the host can't see (a thread of the app's own) gets a short
-                // while, and longer as long as it keeps posting to the queue.
-                bool background = real < ms && (Volatile.Read(ref _pendingOperations) > 0
-                    || real < Math.Min(ms, 300) || (DateTime.UtcNow - active).TotalMilliseconds < 150);
-                if (background)
-                {
-                    lock (_queue) { if (_queue.Count == 0) Monitor.Wait(_queue, 20); }
-                    if (Pump()) active = DateTime.UtcNow;
-                    long realNow = target - ms + (long)real;
-                    TickTimersUntil(Math.Min(realNow, target));
-                    continue;
-                }
-                if (!TickNextTimer(target)) break;
+                Pump();
+                long now = Math.Min(target, start + (long)(DateTime.UtcNow - started).TotalMilliseconds);
+                TickTimersUntil(now);
+                Now = now;
+                if (now >= target) break;
+                lock (_queue) { if (_queue.Count == 0) Monitor.Wait(_queue, (int)Math.Min(20, target - now)); }
             }
             Now = target;
             Pump();
@@ -165,8 +152,6 @@ namespace System.Windows.Threading
             _dispatcher.BeginInvoke(() => { try { d(state); } finally { done.Set(); } });
             done.Wait();
         }
-        public override void OperationStarted() { _dispatcher.OperationStarted(); }
-        public override void OperationCompleted() { _dispatcher.OperationCompleted(); }
         public override SynchronizationContext CreateCopy() { return this; }
     }
 }
