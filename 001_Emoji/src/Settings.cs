@@ -423,7 +423,7 @@ namespace Emoji
                 {
                     // Every menu item is assumed to be an ApplicationBarMenuItem; any other type
                     // makes this cast throw.
-                    if (((ApplicationBarMenuItem)item).Text.Contains("Remove Ads"))
+                    if (((ApplicationBarMenuItem)item).Text.Contains("remove ads"))
                     {
                         applicationBar.MenuItems.Remove(item);
                         break;

@@ -66,6 +66,9 @@ namespace PhoneStandIn
             var iso = Path.Combine(Storage, "apps", Path.GetFileName(PartFolder));
             Directory.CreateDirectory(iso);
             Environment.SetEnvironmentVariable("XDG_DATA_HOME", iso);
+            // The BCL keeps the first isolated-storage root it finds; forget it, so this start gets its own.
+            typeof(System.IO.IsolatedStorage.IsolatedStorageFile).Assembly.GetType("System.IO.IsolatedStorage.Helper")
+                ?.GetField("s_userRootDirectory", BindingFlags.NonPublic | BindingFlags.Static)?.SetValue(null, null);
             Dispatcher.Reset();
             Dispatcher.Unhandled = ex =>
             {

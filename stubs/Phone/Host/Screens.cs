@@ -47,7 +47,7 @@ namespace PhoneStandIn
                 var inner = b.Label ?? OwnText(b) ?? string.Join(" ", b.GetVisualChildren().SelectMany(Render));
                 var t = b as ToggleButton;
                 string mark = t == null ? "" : t is RadioButton ? (t.IsChecked == true ? "(•) " : "( ) ") : (t.IsChecked == true ? "[x] " : "[ ] ");
-                lines.Add(t != null ? mark + inner : "(" + inner + (b.IsEnabled ? "" : " - disabled") + ")" + Colour(b.Background, false));
+                lines.Add(t != null ? mark + inner : "(" + inner + (b.IsEnabled ? "" : " - disabled") + ")" + Colour(b.Background, false) + Colour(b.Foreground, true));
                 return lines;
             }
             if (e is Pivot)

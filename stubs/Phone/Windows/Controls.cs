@@ -267,8 +267,8 @@ namespace System.Windows.Controls
                 value = value ?? "";
                 if (value == Text) return;
                 SetValue(TextProperty, value);
-                if (SelectionStart > value.Length) SelectionStart = value.Length;
-                if (SelectionStart + SelectionLength > value.Length) SelectionLength = value.Length - SelectionStart;
+                // As on the phone, new text puts the caret back at the start.
+                Select(0, 0);
                 TextChanged?.Invoke(this, new TextChangedEventArgs { OriginalSource = this });
             }
         }
