@@ -22,7 +22,6 @@ namespace PhoneStandIn
     public partial class PhoneHost
     {
         private int _logShown;
-        private static bool _started;
 
         /// <summary>A command that the host can't carry out (nothing of that name is shown …).</summary>
         public class CommandException : ArgumentException
@@ -62,10 +61,6 @@ namespace PhoneStandIn
         {
             var host = new PhoneHost { PartFolder = FindPart(part), Storage = Path.GetFullPath(storage ?? DefaultStorage()) };
             Environment.SetEnvironmentVariable("PHONE_STORAGE", host.Storage);
-            // .NET keeps the isolated storage's root for the whole process: a second phone in the
-            // same process (the tests) gets that store emptied instead.
-            if (_started) System.IO.IsolatedStorage.IsolatedStorageFile.GetUserStoreForApplication().Remove();
-            _started = true;
             HostLog.Lines.Clear();
             // A new phone: no pinned tiles, nothing scheduled.
             Microsoft.Phone.Shell.ShellTile.Tiles.Clear();
