@@ -251,7 +251,7 @@ namespace FIT
                     Title = "FIT RSS",
                     Message = "Pro aktualizaci RSS je třeba být připojen k internetu!",
                     FontSize = 40,
-                     TextOrientation = Orientation.Vertical,
+                     TextOrientation = System.Windows.Controls.Orientation.Vertical,
                     TextWrapping = System.Windows.TextWrapping.Wrap,
                     ImageSource = new BitmapImage(new Uri("/Images/plugnet.png", UriKind.Relative)),
                 };

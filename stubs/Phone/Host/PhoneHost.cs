@@ -69,6 +69,8 @@ namespace PhoneStandIn
             var iso = Path.Combine(Storage, "apps", Path.GetFileName(PartFolder));
             Directory.CreateDirectory(iso);
             Environment.SetEnvironmentVariable("XDG_DATA_HOME", iso);
+            // The BCL keeps the store's root from its first use: forget it, so that it follows XDG_DATA_HOME.
+            typeof(System.IO.IsolatedStorage.IsolatedStorageFile).Assembly.GetType("System.IO.IsolatedStorage.Helper").GetField("s_userRootDirectory", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
             Dispatcher.Reset();
             Dispatcher.Unhandled = ex =>
             {
