@@ -1,6 +1,10 @@
-// Stand-in for Coding4Fun's ToastPrompt (Coding4Fun.Phone.Controls): a short notice shown in a popup
-// that closes itself after a few seconds on the host's clock.
+// Stand-in for the Coding4Fun toast (Coding4Fun.Phone.Controls.ToastPrompt), compiled into the
+// assembly Coding4Fun.Phone.Controls: a pop-up with its title and message that hides itself after
+// a few seconds, as the phone's toast does.
 using System;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Media;
 using System.Windows.Threading;
 
 namespace Coding4Fun.Phone.Controls
@@ -9,8 +13,10 @@ namespace Coding4Fun.Phone.Controls
     {
         public string Title { get; set; }
         public string Message { get; set; }
+        public ImageSource ImageSource { get; set; }
+        public Orientation TextOrientation { get; set; }
+        public TextWrapping TextWrapping { get; set; }
 
-        /// <summary>Shows the toast; after 4 s it completes with NoResponse and closes.</summary>
         public override void Show()
         {
             base.Show();
