@@ -233,9 +233,9 @@ namespace FIT
                 return;
             }
 
-            // A row counts as taken only when it carries an event type. Free rows hold empty
+            // A row is taken when it carries an event id, as all its rows do. Free rows hold empty
             // strings.
-            if (event1.Event_type != "")
+            if (event1.Id != "")
             {
                 MessageBox.Show("V daném čase se již nachází událost!");
                 return;
