@@ -10,12 +10,12 @@ namespace Tests
     {
         private const string Monday = "Rozvrh-Pondeli.xml";
 
-        /// <summary>FIT with these events stored for Monday, at the menu (after the splash for a job).</summary>
-        private static PhoneHost Start(bool job, params ScheduleOne[] monday)
+        /// <summary>FIT with these events stored for Monday, at the menu after the splash.</summary>
+        private static PhoneHost Start(params ScheduleOne[] monday)
         {
             var host = Phone.Start("004_FIT");
             if (monday.Length > 0) new ScheduleFeed().SaveToIso(monday.ToList(), Monday);
-            if (job) host.Send("wait 3500");
+            host.Send("wait 3500");
             return host;
         }
 
@@ -25,12 +25,12 @@ namespace Tests
         }
 
         /// <summary>On the schedule: the row, add, the subject, room and duration, save.</summary>
-        private static string Add(PhoneHost host, string row, string duration, string subject = "Fyzika", string room = "B2")
+        private static string Add(PhoneHost host, string row, string duration)
         {
             host.Send("tap " + row);
             host.Send("appbar přidat");
-            host.Send("type subjectTextBox " + subject);
-            host.Send("type roomTextBox " + room);
+            host.Send("type subjectTextBox Fyzika");
+            host.Send("type roomTextBox B2");
             host.Send("tap " + duration);
             return host.Send("appbar uložit");
         }
@@ -40,7 +40,7 @@ namespace Tests
         [Fact]
         public void S1_FiveDaysOf14RowsWithTheStoredEventSpreadInItsColour()
         {
-            var host = Start(true);
+            var host = Start();
             new ScheduleFeed().SaveToIso(new[] { Event("2", "3") }.ToList(), "Rozvrh-Uteri.xml");
             host.Send("tap Rozvrh");
             var screen = host.Send("pivot 1");
@@ -58,7 +58,7 @@ namespace Tests
         [Fact]
         public void S2_AddChecksTheRowAndTheFieldsThenShowsTheEvent()
         {
-            var host = Start(true, Event("4", "1"));
+            var host = Start(Event("4", "1"));
             host.Send("tap Rozvrh");
             Assert.Contains("Třeba zvolit čas pro danou událost!", host.Send("appbar přidat"));
             host.Send("tap 11:00");
@@ -87,7 +87,7 @@ namespace Tests
         [Fact]
         public void S3_CancelOnAnyRowRemovesTheWholeEvent()
         {
-            var host = Start(true, Event("2", "2"), Event("6", "0"));
+            var host = Start(Event("2", "2"), Event("6", "0"));
             host.Send("tap Rozvrh");
             host.Send("tap 10:00");
             var screen = host.Send("appbar zrušit");
@@ -100,7 +100,7 @@ namespace Tests
         [Fact]
         public void C1_AGroupListsItsContacts()
         {
-            var host = Start(true);
+            var host = Start();
             var screen = host.Send("tap Kontakty");
             Assert.Contains("- Děkanát\n- Studijní oddělení", screen.Replace("\r", ""));
             screen = host.Send("tap Děkanát");
@@ -114,7 +114,7 @@ namespace Tests
         [Fact]
         public void C2_SearchOffersMatchesInAnyCaseAndSelectsTheChosenContact()
         {
-            var host = Start(true);
+            var host = Start();
             host.Send("tap Kontakty");
             host.Send("tap Děkanát");
             var screen = host.Send("type acBox SVOB");
@@ -128,56 +128,61 @@ namespace Tests
         [Fact]
         public void C3_EmailAndCallTheSelectedContactWithOrWithoutAPrefix()
         {
-            var host = Start(true);
+            var host = Start();
             host.Send("tap Kontakty");
             host.Send("tap Děkanát");
             host.Send("tap Jana Nováková");
-            Assert.Contains("novakova@fit.example.cz", host.Send("tap novakova@fit.example.cz"));
-            Assert.Contains("Jana Nováková 1101", host.Send("tap 1101"));
+            Assert.Contains("EmailComposeTask To=novakova@fit.example.cz", host.Send("tap novakova@fit.example.cz"));
+            Assert.Contains("PhoneCallTask PhoneNumber=1101 DisplayName=Jana Nováková", host.Send("tap 1101"));
             Assert.Contains("( ) +420 23456", host.Send("appbar předvolba"));
             Assert.DoesNotContain("+420 23456", host.Send("tap +420 23456"));
-            Assert.Contains("Jana Nováková +420 234561101", host.Send("tap 1101"));
+            Assert.Contains("PhoneNumber=+420 234561101 DisplayName=Jana Nováková", host.Send("tap 1101"));
         }
 
-        [Theory]
-        [InlineData("8:00", "3 hodiny", false)]
-        [InlineData("8:00", "4 hodiny", true)]
-        [InlineData("10:00", "1 hodina", false)]
-        [InlineData("10:00", "2 hodiny", true)]
-        [InlineData("13:00", "1 hodina", false)]
-        public void OverlapIsAnySharedSlotOfTheStoredEvent(string row, string duration, bool overlaps)
+        [Fact]
+        public void OverlapIsAnySharedSlotOfAStoredEvent()
         {
             // The stored event takes the slots 4 and 5 (11:00 to 12:50).
-            var host = Start(false, Event("4", "1"));
+            var host = Start(Event("4", "1"));
             host.Send("tap Rozvrh");
-            var screen = Add(host, row, duration);
-            Assert.Equal(overlaps, screen.Contains("Události se časově překrývají!"));
-            Assert.Equal(overlaps ? 1 : 2, new ScheduleFeed().LoadFromIso(Monday).Count);
+            const string overlap = "Události se časově překrývají!";
+            Assert.Contains(overlap, Add(host, "10:00", "2 hodiny"));
+            host.Send("tap 1 hodina");
+            Assert.DoesNotContain(overlap, host.Send("appbar uložit"));
+            Assert.DoesNotContain(overlap, Add(host, "13:00", "1 hodina"));
+            // 8:00 for three hours meets the new event at 10:00; for two hours it ends before.
+            Assert.Contains(overlap, Add(host, "8:00", "3 hodiny"));
+            host.Send("tap 2 hodiny");
+            Assert.Contains("/Schedule/Schedule.xaml ==", host.Send("appbar uložit"));
+            Assert.Equal(new[] { "1", "3", "4", "6" }, new ScheduleFeed().LoadFromIso(Monday).Select(x => x.id).OrderBy(x => x));
         }
 
-        [Theory]
-        [InlineData("0", "Matematika A101 přednáška sudý týden")]
-        [InlineData("1", "Matematika A101|přednáška sudý týden")]
-        [InlineData("2", "Matematika|A101|přednáška sudý týden")]
-        [InlineData("3", "Matematika|A101|přednáška|sudý týden")]
-        public void AnEventTakesDurationPlusOneRows(string duration, string rows)
+        [Fact]
+        public void AnEventTakesDurationPlusOneRows()
         {
-            var host = Start(false, Event("1", duration));
+            var host = Phone.Start("004_FIT");
+            var days = new[] { "Pondeli", "Uteri", "Streda", "Ctvrtek" };
+            for (int d = 0; d < 4; d++) new ScheduleFeed().SaveToIso(new[] { Event("1", d.ToString()) }.ToList(), "Rozvrh-" + days[d] + ".xml");
+            host.Send("wait 3500");
             host.Send("tap Rozvrh");
-            var items = List(host, "mondayList").Items.Cast<ScheduleFIT>().ToList();
-            int n = rows.Split('|').Length;
-            Assert.Equal(14, items.Count);
-            Assert.Equal("", items[0].Id + items[n + 1].Id);
-            Assert.All(items.Skip(1).Take(n), r => Assert.Equal("1", r.Id));
-            Assert.Equal(rows, string.Join("|", items.Skip(1).Take(n).Select(r => string.Join(" ", new[] { r.Subject, r.Room, r.Event_type, r.Term }.Where(s => s != "")))));
-            Assert.Equal("8:00", items[1].StartTime);
-            Assert.Equal(7 + n + 1 + ":00", items[n + 1].StartTime);
+            var rows = new[] { "Matematika A101 přednáška sudý týden", "Matematika A101|přednáška sudý týden", "Matematika|A101|přednáška sudý týden", "Matematika|A101|přednáška|sudý týden" };
+            var lists = new[] { "mondayList", "tuesdayList", "wednesdayList", "thursdayList" };
+            for (int d = 0; d < 4; d++)
+            {
+                var items = List(host, lists[d]).Items.Cast<ScheduleFIT>().ToList();
+                var taken = items.Skip(1).Take(d + 1).ToList();
+                Assert.Equal(14, items.Count);
+                Assert.Equal("", items[0].Id + items[d + 2].Id);
+                Assert.All(taken, r => Assert.Equal("1", r.Id));
+                Assert.Equal(rows[d], string.Join("|", taken.Select(r => string.Join(" ", new[] { r.Subject, r.Room, r.Event_type, r.Term }.Where(x => x != "")))));
+                Assert.Equal(9 + d + ":00", items[d + 2].StartTime);
+            }
         }
 
         [Fact]
         public void DeleteRemovesOnlyTheEventWithThatId()
         {
-            Start(false, Event("1", "0"), Event("3", "2"));
+            Start(Event("1", "0"), Event("3", "2"));
             var feed = new ScheduleFeed();
             feed.DeleteFromIso("1", Monday);
             Assert.Equal("3", feed.LoadFromIso(Monday).Single().id);

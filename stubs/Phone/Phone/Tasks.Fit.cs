@@ -1,5 +1,5 @@
-// Stand-in for the phone's launchers that FIT's contacts open (Microsoft.Phone.Tasks): each Show
-// prints what the phone would open.
+// Stand-in for the phone's call launcher that FIT's contacts open (Microsoft.Phone.Tasks): Show
+// writes the call the phone would dial to the host's log.
 using PhoneStandIn;
 
 namespace Microsoft.Phone.Tasks
@@ -8,13 +8,7 @@ namespace Microsoft.Phone.Tasks
     {
         public string PhoneNumber { get; set; }
         public string DisplayName { get; set; }
-        public void Show() { HostLog.Write("phone call: " + DisplayName + " " + PhoneNumber); }
-    }
-
-    public class EmailComposeTask
-    {
-        public string To { get; set; }
-        public void Show() { HostLog.Write("e-mail: to " + To); }
+        public void Show() { HostLog.Write("task: PhoneCallTask PhoneNumber=" + PhoneNumber + " DisplayName=" + DisplayName); }
     }
 }
 
