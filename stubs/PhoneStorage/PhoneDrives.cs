@@ -12,16 +12,7 @@ namespace PhoneStandIn
     public static class PhoneDrives
     {
         /// <summary>The folder that holds the drives' folders, read on every call.</summary>
-        public static string Root
-        {
-            get
-            {
-                string root = Environment.GetEnvironmentVariable("PHONE_STORAGE");
-                return string.IsNullOrEmpty(root)
-                    ? Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".phone")
-                    : root;
-            }
-        }
+        public static string Root { get { return PhoneHost.DefaultStorage(); } }
 
         /// <summary>C:\Data\a.txt → &lt;root&gt;/C/Data/a.txt (the drive letter's case is ignored).</summary>
         public static string ToLocal(string windowsPath)

@@ -42,8 +42,8 @@ namespace PhoneStandIn
         /// <summary>The phone's storage root: PHONE_STORAGE, or .phone in the home folder.</summary>
         public static string DefaultStorage()
         {
-            return Environment.GetEnvironmentVariable("PHONE_STORAGE")
-                ?? Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".phone");
+            var root = Environment.GetEnvironmentVariable("PHONE_STORAGE");
+            return string.IsNullOrEmpty(root) ? Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".phone") : root;
         }
 
         /// <summary>Finds a part's folder (001_Emoji …) above the working folder or the program's.</summary>
@@ -248,7 +248,7 @@ namespace PhoneStandIn
         {
             var p = target.GetType().GetProperty("SelectedIndex");
             if (p != null && p.CanWrite) { p.SetValue(target, index); return; }
-            var items = target.GetType().GetProperty("ItemsSource").GetValue(target) as System.Collections.IEnumerable;
+            var items = target is ItemsControl ? ((ItemsControl)target).Items : (System.Collections.IEnumerable)target.GetType().GetProperty("ItemsSource").GetValue(target);
             target.GetType().GetProperty("SelectedItem").SetValue(target, items.Cast<object>().ElementAt(index));
         }
 
@@ -271,9 +271,7 @@ namespace PhoneStandIn
                 int i = list.Containers().IndexOf(e);
                 if (i >= 0)
                 {
-                    var sel = list as Selector;
-                    if (sel != null) sel.SelectedIndex = i;
-                    else if (list.GetType().GetProperty("SelectedItem") != null) list.GetType().GetProperty("SelectedItem").SetValue(list, list.Items[i]);
+                    if (list is Selector || list.GetType().GetProperty("SelectedItem") != null) Select(list, i);
                     break;
                 }
             }

@@ -146,9 +146,8 @@ namespace PhoneStandIn
                     };
                 return template;
             }
-            object obj;
             if (type == typeof(string)) return el.Value;
-            obj = Activator.CreateInstance(type, true);
+            var obj = Activator.CreateInstance(type, true);
             Apply(obj, el, ctx);
             return obj;
         }
@@ -267,13 +266,9 @@ namespace PhoneStandIn
                 return;
             }
             foreach (var child in pe.Elements()) values.Add(Create(child, ctx));
-            if (p != null && ownerName != "" && Resolve(XName.Get(ownerName, pe.Name.NamespaceName)).IsInstanceOfType(obj))
-            {
-                SetOrAdd(obj, p, values);
-                return;
-            }
             var owner = Resolve(XName.Get(ownerName, pe.Name.NamespaceName));
-            SetAttached(owner, prop, obj, values.FirstOrDefault());
+            if (p != null && owner.IsInstanceOfType(obj)) SetOrAdd(obj, p, values);
+            else SetAttached(owner, prop, obj, values.FirstOrDefault());
         }
 
         private static void SetAttached(Type owner, string prop, object target, object value)
@@ -307,11 +302,7 @@ namespace PhoneStandIn
                 return;
             }
             var p = type.GetProperty(name, BindingFlags.Public | BindingFlags.Instance);
-            if (p == null)
-            {
-                if (obj is Setter && name == "Value") { ((Setter)obj).Value = text; return; }
-                throw new InvalidOperationException(type.Name + " has no property " + name);
-            }
+            if (p == null) throw new InvalidOperationException(type.Name + " has no property " + name);
             var value = Value(text, ctx);
             var binding = value as Binding;
             if (binding != null && p.PropertyType != typeof(Binding))

@@ -63,9 +63,9 @@ namespace Microsoft.Phone.Controls
             set
             {
                 if (Equals(value, _selectedItem)) return;
-                var removed = _selectedItem == null ? new List<object>() : new List<object> { _selectedItem };
+                var removed = _selectedItem;
                 _selectedItem = value;
-                SelectionChanged?.Invoke(this, new SelectionChangedEventArgs(removed, value == null ? new List<object>() : new List<object> { value }) { OriginalSource = this });
+                SelectionChanged?.Invoke(this, SelectionChangedEventArgs.From(removed, value, this));
             }
         }
 

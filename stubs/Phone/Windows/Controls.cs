@@ -329,6 +329,13 @@ namespace System.Windows.Controls
         public SelectionChangedEventArgs(IList removedItems, IList addedItems) { RemovedItems = removedItems; AddedItems = addedItems; }
         public IList AddedItems { get; private set; }
         public IList RemovedItems { get; private set; }
+
+        /// <summary>The change from one selected item (or none) to another.</summary>
+        internal static SelectionChangedEventArgs From(object removed, object added, object source)
+        {
+            return new SelectionChangedEventArgs(removed == null ? new List<object>() : new List<object> { removed },
+                added == null ? new List<object>() : new List<object> { added }) { OriginalSource = source };
+        }
     }
 
     public class ItemCollection : ObservableCollection<object> { }
@@ -464,10 +471,9 @@ namespace System.Windows.Controls
             set
             {
                 if (value == _selectedIndex) return;
-                var removed = _selectedIndex >= 0 && _selectedIndex < Items.Count ? new List<object> { Items[_selectedIndex] } : new List<object>();
+                var removed = SelectedItem;
                 _selectedIndex = value;
-                var added = value >= 0 && value < Items.Count ? new List<object> { Items[value] } : new List<object>();
-                OnSelectionChanged(new SelectionChangedEventArgs(removed, added) { OriginalSource = this });
+                OnSelectionChanged(SelectionChangedEventArgs.From(removed, SelectedItem, this));
             }
         }
 

@@ -61,19 +61,17 @@ namespace System.Windows.Threading
         }
 
         /// <summary>Runs every queued action, including those that the actions queue.</summary>
-        public bool Pump()
+        public void Pump()
         {
             Attach();
-            bool ran = false;
             while (true)
             {
                 Action a;
                 lock (_queue)
                 {
-                    if (_queue.Count == 0) return ran;
+                    if (_queue.Count == 0) return;
                     a = _queue.Dequeue();
                 }
-                ran = true;
                 Run(a);
             }
         }
@@ -95,7 +93,6 @@ namespace System.Windows.Threading
                 if (now >= target) break;
                 lock (_queue) { if (_queue.Count == 0) Monitor.Wait(_queue, (int)Math.Min(20, target - now)); }
             }
-            Now = target;
             Pump();
         }
 
