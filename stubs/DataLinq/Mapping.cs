@@ -23,7 +23,6 @@ namespace System.Data.Linq.Mapping
         public string Storage { get; set; }
         public string DbType { get; set; }
         public bool IsPrimaryKey { get; set; }
-        public bool IsDbGenerated { get; set; }
         public bool CanBeNull { get; set; } = true;
         public UpdateCheck UpdateCheck { get; set; }
     }

@@ -28,11 +28,9 @@ namespace Microsoft.Phone.Controls
 
         public object Title { get; set; }
         public DataTemplate HeaderTemplate { get; set; }
-        public DataTemplate TitleTemplate { get; set; }
         public event EventHandler<PivotItemEventArgs> LoadedPivotItem;
         public event EventHandler<PivotItemEventArgs> LoadingPivotItem;
         public event EventHandler<PivotItemEventArgs> UnloadedPivotItem;
-        public event EventHandler<PivotItemEventArgs> UnloadingPivotItem;
 
         protected override void OnSelectionChanged(SelectionChangedEventArgs e)
         {
@@ -43,18 +41,10 @@ namespace Microsoft.Phone.Controls
         }
     }
 
-    public enum LongListSelectorLayoutMode { List, Grid }
-
     public partial class LongListSelector : ItemsControl
     {
         private object _selectedItem;
         public new IList ItemsSource { get { return (IList)base.ItemsSource; } set { base.ItemsSource = value; } }
-        public bool IsGroupingEnabled { get; set; }
-        public bool HideEmptyGroups { get; set; }
-        public LongListSelectorLayoutMode LayoutMode { get; set; }
-        public DataTemplate GroupHeaderTemplate { get; set; }
-        public DataTemplate ListHeaderTemplate { get; set; }
-        public DataTemplate ListFooterTemplate { get; set; }
         public event SelectionChangedEventHandler SelectionChanged;
 
         public object SelectedItem
@@ -68,8 +58,6 @@ namespace Microsoft.Phone.Controls
                 SelectionChanged?.Invoke(this, SelectionChangedEventArgs.From(removed, value, this));
             }
         }
-
-        public void ScrollTo(object item) { }
 
         internal override void OnItemsReloaded() { _selectedItem = null; }
     }

@@ -11,13 +11,8 @@ namespace Microsoft.Phone.Info
         public static string DeviceName { get { return Environment.MachineName; } }
         public static string DeviceHardwareVersion { get { return "1.0"; } }
         public static string DeviceFirmwareVersion { get { return "1.0"; } }
-        public static long DeviceTotalMemory { get { return GC.GetGCMemoryInfo().TotalAvailableMemoryBytes; } }
-        public static long ApplicationCurrentMemoryUsage { get { return GC.GetTotalMemory(false); } }
-        public static long ApplicationPeakMemoryUsage { get { return Environment.WorkingSet; } }
         /// <summary>A phone app may use 150 MB on a phone of 512 MB; the stand-in gives that limit.</summary>
         public static long ApplicationMemoryUsageLimit { get { return 150L * 1024 * 1024; } }
-        public static bool IsKeyboardPresent { get { return false; } }
-        public static bool IsKeyboardDeployed { get { return false; } }
     }
 }
 

@@ -21,7 +21,6 @@ namespace System.Windows.Navigation
         public object Content { get; private set; }
         public Uri Uri { get; private set; }
         public NavigationMode NavigationMode { get; private set; }
-        public bool IsNavigationInitiator { get { return true; } }
     }
 
     public class NavigatingCancelEventArgs : CancelEventArgs
@@ -29,7 +28,6 @@ namespace System.Windows.Navigation
         public NavigatingCancelEventArgs(Uri uri, NavigationMode mode) { Uri = uri; NavigationMode = mode; }
         public Uri Uri { get; private set; }
         public NavigationMode NavigationMode { get; private set; }
-        public bool IsCancelable { get { return true; } }
     }
 
     public class NavigationFailedEventArgs : EventArgs
@@ -92,8 +90,6 @@ namespace Microsoft.Phone.Controls
     public enum PageOrientation { None = 0, Portrait = 1, Landscape = 2, PortraitUp = 5, PortraitDown = 9, LandscapeLeft = 18, LandscapeRight = 34 }
     public enum SupportedPageOrientation { Portrait = 1, Landscape = 2, PortraitOrLandscape = 3 }
 
-    public class OrientationChangedEventArgs : EventArgs { public PageOrientation Orientation { get; set; } }
-
     public partial class PhoneApplicationPage : Page
     {
         public PhoneApplicationPage() { State = new Dictionary<string, object>(); }
@@ -102,10 +98,8 @@ namespace Microsoft.Phone.Controls
         public PageOrientation Orientation { get; set; }
         public SupportedPageOrientation SupportedOrientations { get; set; }
         public event EventHandler<CancelEventArgs> BackKeyPress;
-        public event EventHandler<OrientationChangedEventArgs> OrientationChanged;
 
         protected virtual void OnBackKeyPress(CancelEventArgs e) { BackKeyPress?.Invoke(this, e); }
-        protected virtual void OnOrientationChanged(OrientationChangedEventArgs e) { }
         internal void RaiseBackKeyPress(CancelEventArgs e) { OnBackKeyPress(e); }
     }
 
@@ -120,15 +114,12 @@ namespace Microsoft.Phone.Controls
         public event NavigatedEventHandler Navigated;
         public event NavigatingCancelEventHandler Navigating;
         public event NavigationFailedEventHandler NavigationFailed;
-        public event EventHandler<ObscuredEventArgs> Obscured;
-        public event EventHandler Unobscured;
 
         public Uri Source { get; set; }
         public Uri CurrentSource { get; private set; }
         public bool CanGoBack { get { return Stack.Count > 0; } }
         public IEnumerable<JournalEntry> BackStack { get { return Stack.AsEnumerable().Reverse(); } }
         public PageOrientation Orientation { get { return PageOrientation.PortraitUp; } }
-        public UIElement UriMapper { get; set; }
 
         public JournalEntry RemoveBackEntry()
         {
@@ -220,7 +211,6 @@ namespace Microsoft.Phone.Controls
         }
     }
 
-    public class ObscuredEventArgs : EventArgs { public bool IsLocked { get; set; } }
 }
 
 namespace Microsoft.Phone.Shell
@@ -256,14 +246,9 @@ namespace Microsoft.Phone.Shell
         public bool IsMenuEnabled { get; set; }
         public double Opacity { get; set; }
         public ApplicationBarMode Mode { get; set; }
-        public System.Windows.Media.Color BackgroundColor { get; set; }
-        public System.Windows.Media.Color ForegroundColor { get; set; }
         public System.Collections.IList Buttons { get; private set; }
         public System.Collections.IList MenuItems { get; private set; }
-        public event EventHandler<ApplicationBarStateChangedEventArgs> StateChanged;
     }
-
-    public class ApplicationBarStateChangedEventArgs : EventArgs { public bool IsMenuVisible { get; set; } }
 
     public class ApplicationBarMenuItem : IApplicationBarMenuItem
     {
@@ -323,6 +308,5 @@ namespace Microsoft.Phone.Shell
         public static void SetIsVisible(DependencyObject element, bool isVisible) { element.SetValue(IsVisibleProperty, isVisible); }
         public static void SetProgressIndicator(DependencyObject element, ProgressIndicator progressIndicator) { element.SetValue(ProgressIndicatorProperty, progressIndicator); }
         public static ProgressIndicator GetProgressIndicator(DependencyObject element) { return (ProgressIndicator)element.GetValue(ProgressIndicatorProperty); }
-        public static void SetOpacity(DependencyObject element, double opacity) { }
     }
 }

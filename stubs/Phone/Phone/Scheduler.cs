@@ -6,14 +6,12 @@ using System.Linq;
 
 namespace Microsoft.Phone.Scheduler
 {
-    public enum RecurrenceInterval { None, Daily, Weekly, Monthly, EndOfMonth, Yearly }
 
     public abstract class ScheduledAction
     {
         protected ScheduledAction(string name) { Name = name; }
         public string Name { get; private set; }
         public DateTime BeginTime { get; set; }
-        public DateTime ExpirationTime { get; set; }
     }
 
     public abstract class ScheduledNotification : ScheduledAction
@@ -21,7 +19,6 @@ namespace Microsoft.Phone.Scheduler
         protected ScheduledNotification(string name) : base(name) { }
         public string Title { get; set; }
         public string Content { get; set; }
-        public RecurrenceInterval RecurrenceType { get; set; }
     }
 
     public class Reminder : ScheduledNotification
@@ -33,7 +30,6 @@ namespace Microsoft.Phone.Scheduler
     public class Alarm : ScheduledNotification
     {
         public Alarm(string name) : base(name) { }
-        public Uri Sound { get; set; }
     }
 
     public static class ScheduledActionService

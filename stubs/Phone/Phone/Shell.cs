@@ -17,7 +17,6 @@ namespace Microsoft.Phone.Shell
     public class StandardTileData : ShellTileData
     {
         public Uri BackgroundImage { get; set; }
-        public Uri BackBackgroundImage { get; set; }
         public int? Count { get; set; }
     }
 

@@ -18,8 +18,6 @@ namespace Microsoft.Phone.Controls
     public partial class ContextMenu : ItemsControl
     {
         private Popup _popup;
-        public bool IsZoomEnabled { get; set; }
-        public bool IsFadeEnabled { get; set; }
         /// <summary>The element whose menu this is.</summary>
         public DependencyObject Owner { get; internal set; }
         public event RoutedEventHandler Opened;

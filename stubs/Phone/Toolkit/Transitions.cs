@@ -59,10 +59,7 @@ namespace Microsoft.Phone.Controls
     {
         public static readonly DependencyProperty NavigationInTransitionProperty = DependencyProperty.RegisterAttached("NavigationInTransition", typeof(NavigationInTransition), typeof(TransitionService), null);
         public static readonly DependencyProperty NavigationOutTransitionProperty = DependencyProperty.RegisterAttached("NavigationOutTransition", typeof(NavigationOutTransition), typeof(TransitionService), null);
-        public static NavigationInTransition GetNavigationInTransition(UIElement element) { return (NavigationInTransition)element.GetValue(NavigationInTransitionProperty); }
         public static void SetNavigationInTransition(UIElement element, NavigationInTransition value) { element.SetValue(NavigationInTransitionProperty, value); }
-        public static NavigationOutTransition GetNavigationOutTransition(UIElement element) { return (NavigationOutTransition)element.GetValue(NavigationOutTransitionProperty); }
-        public static void SetNavigationOutTransition(UIElement element, NavigationOutTransition value) { element.SetValue(NavigationOutTransitionProperty, value); }
     }
 
     public class TransitionFrame : PhoneApplicationFrame { }

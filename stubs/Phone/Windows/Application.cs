@@ -27,8 +27,6 @@ namespace System.Windows
     public class Settings
     {
         public bool EnableFrameRateCounter { get; set; }
-        public bool EnableRedrawRegions { get; set; }
-        public bool EnableCacheVisualization { get; set; }
     }
 
     public partial class Application
@@ -51,8 +49,6 @@ namespace System.Windows
         public UIElement RootVisual { get { return _rootVisual; } set { _rootVisual = value; } }
 
         public event EventHandler<ApplicationUnhandledExceptionEventArgs> UnhandledException;
-        public event EventHandler Startup;
-        public event EventHandler Exit;
 
         /// <summary>Set when the app ended itself (Terminate) or an exception ended it.</summary>
         internal bool Ended;
@@ -110,8 +106,6 @@ namespace System.Windows
     {
         private static string _text = "";
         public static void SetText(string text) { _text = text; HostLog.Write("clipboard: " + text); }
-        public static string GetText() { return _text; }
-        public static bool ContainsText() { return _text.Length > 0; }
     }
 
     public partial class Deployment : DependencyObject
@@ -137,7 +131,6 @@ namespace System.Windows.Interop
     {
         public double ActualWidth { get { return 480; } }
         public double ActualHeight { get { return 800; } }
-        public bool IsFullScreen { get; set; }
     }
 }
 

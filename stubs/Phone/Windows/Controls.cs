@@ -13,7 +13,6 @@ using PhoneStandIn;
 namespace System.Windows.Controls
 {
     public enum Orientation { Vertical, Horizontal }
-    public enum ScrollBarVisibility { Disabled, Auto, Hidden, Visible }
     public enum SelectionMode { Single, Multiple, Extended }
 
     /// <summary>A collection of child elements that keeps their parent link.</summary>
@@ -61,12 +60,9 @@ namespace System.Windows.Controls
         public Grid() { RowDefinitions = new List<RowDefinition>(); ColumnDefinitions = new List<ColumnDefinition>(); }
         public List<RowDefinition> RowDefinitions { get; private set; }
         public List<ColumnDefinition> ColumnDefinitions { get; private set; }
-        public bool ShowGridLines { get; set; }
 
         public static void SetRow(FrameworkElement e, int v) { e.SetValue(RowProperty, v); }
-        public static int GetRow(FrameworkElement e) { return (int)e.GetValue(RowProperty); }
         public static void SetColumn(FrameworkElement e, int v) { e.SetValue(ColumnProperty, v); }
-        public static int GetColumn(FrameworkElement e) { return (int)e.GetValue(ColumnProperty); }
         public static void SetRowSpan(FrameworkElement e, int v) { e.SetValue(RowSpanProperty, v); }
         public static void SetColumnSpan(FrameworkElement e, int v) { e.SetValue(ColumnSpanProperty, v); }
     }
@@ -80,8 +76,6 @@ namespace System.Windows.Controls
     {
         public static readonly DependencyProperty LeftProperty = DependencyProperty.RegisterAttached("Left", typeof(double), typeof(Canvas), null);
         public static readonly DependencyProperty TopProperty = DependencyProperty.RegisterAttached("Top", typeof(double), typeof(Canvas), null);
-        public static void SetLeft(UIElement e, double v) { e.SetValue(LeftProperty, v); }
-        public static void SetTop(UIElement e, double v) { e.SetValue(TopProperty, v); }
     }
 
     public partial class Border : FrameworkElement
@@ -128,9 +122,6 @@ namespace System.Windows.Controls
         public FontStyle FontStyle { get; set; }
         public HorizontalAlignment HorizontalContentAlignment { get; set; }
         public VerticalAlignment VerticalContentAlignment { get; set; }
-        public ControlTemplate Template { get; set; }
-        public int TabIndex { get; set; }
-        public bool IsTabStop { get; set; }
         protected object DefaultStyleKey { get; set; }
 
         /// <summary>The control that has the focus, if any.</summary>
@@ -145,12 +136,7 @@ namespace System.Windows.Controls
             RaiseGotFocus();
             return true;
         }
-
-        public virtual void OnApplyTemplate() { }
-        protected DependencyObject GetTemplateChild(string childName) { return FindName(childName) as DependencyObject; }
     }
-
-    public class ControlTemplate : FrameworkTemplate { }
 
     public partial class ContentControl : Control
     {
@@ -182,20 +168,13 @@ namespace System.Windows.Controls
         }
     }
 
-    public class ContentPresenter : ContentControl { }
-
     public partial class UserControl : ContentControl { }
 
     public partial class ScrollViewer : ContentControl
     {
-        public ScrollBarVisibility VerticalScrollBarVisibility { get; set; }
-        public ScrollBarVisibility HorizontalScrollBarVisibility { get; set; }
         public double VerticalOffset { get; private set; }
         public void ScrollToVerticalOffset(double offset) { VerticalOffset = offset; }
-        public void ScrollToHorizontalOffset(double offset) { }
     }
-
-    public class ClickEventArgs { }
 
     public partial class ButtonBase : ContentControl
     {
@@ -213,7 +192,6 @@ namespace System.Windows.Controls
 
     public partial class HyperlinkButton : ButtonBase
     {
-        public Uri NavigateUri { get; set; }
         public string TargetName { get; set; }
     }
 
@@ -274,33 +252,17 @@ namespace System.Windows.Controls
         }
         public int SelectionStart { get; set; }
         public int SelectionLength { get; set; }
-        public string SelectedText
-        {
-            get { return Text.Substring(SelectionStart, SelectionLength); }
-            set { int s = SelectionStart; Text = Text.Substring(0, s) + value + Text.Substring(s + SelectionLength); SelectionStart = s; SelectionLength = value.Length; }
-        }
         public void Select(int start, int length) { SelectionStart = start; SelectionLength = length; }
-        public void SelectAll() { Select(0, Text.Length); }
         public bool AcceptsReturn { get; set; }
-        public bool IsReadOnly { get; set; }
-        public int MaxLength { get; set; }
         public TextWrapping TextWrapping { get; set; }
         public TextAlignment TextAlignment { get; set; }
         public InputScope InputScope { get; set; }
-        public Brush SelectionBackground { get; set; }
-        public Brush SelectionForeground { get; set; }
         public event TextChangedEventHandler TextChanged;
         public event RoutedEventHandler SelectionChanged;
     }
 
     public delegate void TextChangedEventHandler(object sender, TextChangedEventArgs e);
     public class TextChangedEventArgs : RoutedEventArgs { }
-
-    public partial class PasswordBox : Control
-    {
-        public string Password { get; set; } = "";
-        public event RoutedEventHandler PasswordChanged;
-    }
 
     public partial class Image : FrameworkElement
     {
@@ -319,8 +281,6 @@ namespace System.Windows.Controls
     {
         public object DataType { get; set; }
     }
-
-    public class ItemsPanelTemplate : FrameworkTemplate { }
 
     public delegate void SelectionChangedEventHandler(object sender, SelectionChangedEventArgs e);
 
@@ -354,11 +314,6 @@ namespace System.Windows.Controls
             var c = _owner.Containers();
             return index >= 0 && index < c.Count ? c[index] : null;
         }
-        public object ItemFromContainer(DependencyObject container)
-        {
-            int i = _owner.Containers().IndexOf(container as UIElement);
-            return i < 0 ? null : _owner.Items[i];
-        }
     }
 
     public partial class ItemsControl : Control
@@ -377,7 +332,6 @@ namespace System.Windows.Controls
         public ItemCollection Items { get; private set; }
         public ItemContainerGenerator ItemContainerGenerator { get; private set; }
         public DataTemplate ItemTemplate { get { return _itemTemplate; } set { _itemTemplate = value; Regenerate(); } }
-        public ItemsPanelTemplate ItemsPanel { get; set; }
         public string DisplayMemberPath { get; set; }
 
         public IEnumerable ItemsSource
@@ -457,7 +411,6 @@ namespace System.Windows.Controls
 
     public partial class ListBoxItem : ContentControl
     {
-        public bool IsSelected { get; set; }
     }
 
     public partial class Selector : ItemsControl
@@ -495,7 +448,6 @@ namespace System.Windows.Controls
     public partial class ListBox : Selector
     {
         public SelectionMode SelectionMode { get; set; }
-        public void ScrollIntoView(object item) { }
 
         protected override UIElement GetContainerForItem(object item)
         {
@@ -516,7 +468,6 @@ namespace System.Windows.Controls.Primitives
         private bool _isOpen;
 
         public UIElement Child { get { return _child; } set { Tree.Detach(_child); _child = value; Tree.Attach(this, value); } }
-        public double HorizontalOffset { get; set; }
         public double VerticalOffset { get; set; }
         public event EventHandler Opened;
         public event EventHandler Closed;

@@ -73,27 +73,11 @@ namespace System.Windows
             return dp.Default;
         }
 
-        public object ReadLocalValue(DependencyProperty dp)
-        {
-            object v;
-            return _values.TryGetValue(dp, out v) ? v : DependencyProperty.UnsetValue;
-        }
-
-        internal bool HasLocalValue(DependencyProperty dp) { return _values.ContainsKey(dp); }
-
         public void SetValue(DependencyProperty dp, object value)
         {
             object old = GetValue(dp);
             _values[dp] = value;
             if (!Equals(old, value)) OnPropertyChanged(new DependencyPropertyChangedEventArgs(dp, old, value));
-        }
-
-        public void ClearValue(DependencyProperty dp)
-        {
-            object old = GetValue(dp);
-            _values.Remove(dp);
-            object now = GetValue(dp);
-            if (!Equals(old, now)) OnPropertyChanged(new DependencyPropertyChangedEventArgs(dp, old, now));
         }
 
         internal virtual void OnPropertyChanged(DependencyPropertyChangedEventArgs e)

@@ -64,8 +64,6 @@ namespace System.Windows.Media
         public static SolidColorBrush Parse(string s) { return new SolidColorBrush(Color.Parse(s)); }
     }
 
-    public class ImageBrush : Brush { public ImageSource ImageSource { get; set; } public Stretch Stretch { get; set; } }
-
     public enum Stretch { None, Fill, Uniform, UniformToFill }
 
     public class FontFamily
@@ -78,13 +76,6 @@ namespace System.Windows.Media
     {
         internal int Weight;
         public static FontWeight Parse(string s) { return new FontWeight { Weight = s == "Bold" ? 700 : 400 }; }
-    }
-
-    public static class FontWeights
-    {
-        public static FontWeight Normal { get { return new FontWeight { Weight = 400 }; } }
-        public static FontWeight Bold { get { return new FontWeight { Weight = 700 }; } }
-        public static FontWeight SemiBold { get { return new FontWeight { Weight = 600 }; } }
     }
 
     public struct FontStyle
@@ -107,35 +98,16 @@ namespace System.Windows.Media
         public double CenterX { get; set; }
         public double CenterY { get; set; }
     }
-    public class TranslateTransform : Transform { public double X { get; set; } public double Y { get; set; } }
-    public class RotateTransform : Transform { public double Angle { get; set; } }
-    public class CompositeTransform : Transform
-    {
-        public double ScaleX { get; set; } = 1;
-        public double ScaleY { get; set; } = 1;
-        public double TranslateX { get; set; }
-        public double TranslateY { get; set; }
-        public double Rotation { get; set; }
-    }
 
     public class ImageSource : DependencyObject { }
 
-    public static class VisualTreeHelper
-    {
-        public static DependencyObject GetParent(DependencyObject reference) { return (reference as UIElement)?.VisualParent; }
-        public static int GetChildrenCount(DependencyObject reference) { return (reference as UIElement)?.GetVisualChildren().Count() ?? 0; }
-        public static DependencyObject GetChild(DependencyObject reference, int childIndex) { return ((UIElement)reference).GetVisualChildren().ElementAt(childIndex); }
-    }
 }
 
 namespace System.Windows.Media.Imaging
 {
-    public enum BitmapCreateOptions { None, DelayCreation, IgnoreImageCache, BackgroundCreation }
 
     public class BitmapSource : ImageSource
     {
-        public int PixelWidth { get; protected set; }
-        public int PixelHeight { get; protected set; }
         /// <summary>The image's bytes, as they were given.</summary>
         internal byte[] Data;
         public void SetSource(Stream streamSource)
@@ -151,7 +123,6 @@ namespace System.Windows.Media.Imaging
         public BitmapImage() { }
         public BitmapImage(Uri uriSource) { UriSource = uriSource; }
         public Uri UriSource { get; set; }
-        public BitmapCreateOptions CreateOptions { get; set; }
     }
 }
 
@@ -167,7 +138,6 @@ namespace System.Windows.Media.Animation
 
     public struct RepeatBehavior
     {
-        public static RepeatBehavior Forever { get { return new RepeatBehavior(); } }
     }
 
     public enum FillBehavior { HoldEnd, Stop }
@@ -176,7 +146,6 @@ namespace System.Windows.Media.Animation
     {
         public Duration Duration { get; set; }
         public TimeSpan? BeginTime { get; set; }
-        public bool AutoReverse { get; set; }
         public RepeatBehavior RepeatBehavior { get; set; }
         public FillBehavior FillBehavior { get; set; }
         public event EventHandler Completed;
@@ -185,18 +154,10 @@ namespace System.Windows.Media.Animation
         internal virtual void Finish(DependencyObject storyboardTarget) { }
     }
 
-    public interface IEasingFunction { double Ease(double normalizedTime); }
-    public class EasingFunctionBase : DependencyObject { }
-    public class ExponentialEase : EasingFunctionBase, IEasingFunction { public double Exponent { get; set; } public EasingMode EasingMode { get; set; } public double Ease(double t) { return t; } }
-    public class QuadraticEase : EasingFunctionBase, IEasingFunction { public EasingMode EasingMode { get; set; } public double Ease(double t) { return t; } }
-    public enum EasingMode { EaseOut, EaseIn, EaseInOut }
-
     public class DoubleAnimation : Timeline
     {
         public double? From { get; set; }
         public double? To { get; set; }
-        public double? By { get; set; }
-        public IEasingFunction EasingFunction { get; set; }
 
         internal override void Finish(DependencyObject storyboardTarget)
         {
@@ -223,7 +184,6 @@ namespace System.Windows.Media.Animation
         public static DependencyObject GetTarget(Timeline timeline) { return (DependencyObject)timeline.GetValue(TargetProperty); }
         public static void SetTargetProperty(Timeline element, PropertyPath path) { element.SetValue(TargetPropertyProperty, path); }
         public static PropertyPath GetTargetProperty(Timeline element) { return (PropertyPath)element.GetValue(TargetPropertyProperty); }
-        public static void SetTargetName(Timeline element, string name) { element.SetValue(TargetNameProperty, name); }
 
         /// <summary>Plays the storyboard: its animations set their end values when its time has passed.</summary>
         public void Begin()
@@ -245,7 +205,6 @@ namespace System.Windows.Media.Animation
         public void Stop() { _stopped = true; }
         public void Pause() { }
         public void Resume() { }
-        public void SkipToFill() { }
     }
 }
 
@@ -286,7 +245,6 @@ namespace System.Windows.Input
     public class KeyEventArgs : RoutedEventArgs
     {
         public Key Key { get; set; }
-        public int PlatformKeyCode { get; set; }
         public bool Handled { get; set; }
     }
 

@@ -43,13 +43,6 @@ namespace System.Windows
         public double Y { get; set; }
     }
 
-    public struct Size
-    {
-        public Size(double width, double height) { Width = width; Height = height; }
-        public double Width { get; set; }
-        public double Height { get; set; }
-    }
-
     public struct CornerRadius
     {
         public CornerRadius(double uniform) { TopLeft = TopRight = BottomRight = BottomLeft = uniform; }
@@ -71,9 +64,7 @@ namespace System.Windows
 
         public Visibility Visibility { get { return (Visibility)GetValue(VisibilityProperty); } set { SetValue(VisibilityProperty, value); } }
         public double Opacity { get { return (double)GetValue(OpacityProperty); } set { SetValue(OpacityProperty, value); } }
-        public bool IsHitTestVisible { get; set; } = true;
         public Transform RenderTransform { get; set; }
-        public Point RenderTransformOrigin { get; set; }
         public Projection Projection { get; set; }
         public CacheMode CacheMode { get; set; }
 
@@ -99,13 +90,8 @@ namespace System.Windows
         internal void RaiseHold(GestureEventArgs e) { Hold?.Invoke(this, e); }
         internal void RaiseMouseDown(MouseButtonEventArgs e) { MouseLeftButtonDown?.Invoke(this, e); }
         internal void RaiseMouseUp(MouseButtonEventArgs e) { MouseLeftButtonUp?.Invoke(this, e); }
-        internal void RaiseKeyDown(KeyEventArgs e) { KeyDown?.Invoke(this, e); }
         internal void RaiseGotFocus() { GotFocus?.Invoke(this, new RoutedEventArgs { OriginalSource = this }); }
         internal void RaiseLostFocus() { LostFocus?.Invoke(this, new RoutedEventArgs { OriginalSource = this }); }
-
-        public void UpdateLayout() { }
-        public void InvalidateArrange() { }
-        public void InvalidateMeasure() { }
     }
 
     public partial class FrameworkElement : UIElement
@@ -124,10 +110,6 @@ namespace System.Windows
         public object DataContext { get { return GetValue(DataContextProperty); } set { SetValue(DataContextProperty, value); } }
         public double Width { get; set; } = double.NaN;
         public double Height { get; set; } = double.NaN;
-        public double MinWidth { get; set; }
-        public double MinHeight { get; set; }
-        public double MaxWidth { get; set; } = double.PositiveInfinity;
-        public double MaxHeight { get; set; } = double.PositiveInfinity;
         public double ActualWidth { get { return double.IsNaN(Width) ? 480 : Width; } }
         public double ActualHeight { get { return double.IsNaN(Height) ? 800 : Height; } }
         public Thickness Margin { get; set; }
@@ -143,8 +125,6 @@ namespace System.Windows
             set { _resources = value; }
         }
 
-        internal ResourceDictionary ResourcesOrNull { get { return _resources; } }
-
         public Style Style
         {
             get { return _style; }
@@ -153,7 +133,6 @@ namespace System.Windows
 
         public event RoutedEventHandler Loaded;
         public event RoutedEventHandler Unloaded;
-        public event SizeChangedEventHandler SizeChanged;
 
         internal void RaiseLoaded()
         {
@@ -181,12 +160,6 @@ namespace System.Windows
             return PhoneStandIn.Tree.Descendants(this).OfType<FrameworkElement>().FirstOrDefault(x => x.Name == name);
         }
 
-        public void SetBinding(DependencyProperty dp, Binding binding)
-        {
-            var prop = GetType().GetProperty(dp.Name);
-            AddBinding(prop, binding);
-        }
-
         internal void AddBinding(PropertyInfo prop, Binding binding)
         {
             if (Bindings == null) Bindings = new List<KeyValuePair<PropertyInfo, Binding>>();
@@ -208,9 +181,6 @@ namespace System.Windows
                     foreach (var b in fe.Bindings) b.Value.Apply(fe, b.Key);
         }
     }
-
-    public delegate void SizeChangedEventHandler(object sender, SizeChangedEventArgs e);
-    public class SizeChangedEventArgs : RoutedEventArgs { public Size NewSize { get; set; } }
 
     public class Style
     {
@@ -249,14 +219,7 @@ namespace System.Windows
     }
 
     public class Projection : DependencyObject { }
-    public class PlaneProjection : Projection
-    {
-        public double RotationX { get; set; }
-        public double RotationY { get; set; }
-        public double RotationZ { get; set; }
-    }
     public class CacheMode : DependencyObject { }
-    public class BitmapCache : CacheMode { }
 }
 
 namespace System.Windows.Data
