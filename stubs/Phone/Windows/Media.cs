@@ -100,7 +100,6 @@ namespace System.Windows.Media
     }
 
     public class ImageSource : DependencyObject { }
-
 }
 
 namespace System.Windows.Media.Imaging
@@ -136,9 +135,7 @@ namespace System.Windows.Media.Animation
         public static implicit operator Duration(TimeSpan t) { return new Duration(t); }
     }
 
-    public struct RepeatBehavior
-    {
-    }
+    public struct RepeatBehavior { }
 
     public enum FillBehavior { HoldEnd, Stop }
 
