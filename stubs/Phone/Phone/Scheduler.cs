@@ -27,11 +27,6 @@ namespace Microsoft.Phone.Scheduler
         public Uri NavigationUri { get; set; }
     }
 
-    public class Alarm : ScheduledNotification
-    {
-        public Alarm(string name) : base(name) { }
-    }
-
     public static class ScheduledActionService
     {
         internal static readonly List<ScheduledAction> Actions = new List<ScheduledAction>();

@@ -72,12 +72,6 @@ namespace System.Windows.Controls
         public Orientation Orientation { get; set; }
     }
 
-    public partial class Canvas : Panel
-    {
-        public static readonly DependencyProperty LeftProperty = DependencyProperty.RegisterAttached("Left", typeof(double), typeof(Canvas), null);
-        public static readonly DependencyProperty TopProperty = DependencyProperty.RegisterAttached("Top", typeof(double), typeof(Canvas), null);
-    }
-
     public partial class Border : FrameworkElement
     {
         private UIElement _child;
@@ -98,7 +92,6 @@ namespace System.Windows.Controls
         public double FontSize { get; set; } = 20;
         public FontFamily FontFamily { get; set; }
         public FontWeight FontWeight { get; set; }
-        public FontStyle FontStyle { get; set; }
         public TextWrapping TextWrapping { get; set; }
         public TextAlignment TextAlignment { get; set; }
         public TextTrimming TextTrimming { get; set; }
@@ -119,7 +112,6 @@ namespace System.Windows.Controls
         public double FontSize { get; set; } = 20;
         public FontFamily FontFamily { get; set; }
         public FontWeight FontWeight { get; set; }
-        public FontStyle FontStyle { get; set; }
         public HorizontalAlignment HorizontalContentAlignment { get; set; }
         public VerticalAlignment VerticalContentAlignment { get; set; }
         protected object DefaultStyleKey { get; set; }

@@ -78,18 +78,6 @@ namespace System.Windows.Media
         public static FontWeight Parse(string s) { return new FontWeight { Weight = s == "Bold" ? 700 : 400 }; }
     }
 
-    public struct FontStyle
-    {
-        internal int Style;
-        public static FontStyle Parse(string s) { return new FontStyle { Style = s == "Italic" ? 1 : 0 }; }
-    }
-
-    public static class FontStyles
-    {
-        public static FontStyle Normal { get { return new FontStyle(); } }
-        public static FontStyle Italic { get { return new FontStyle { Style = 1 }; } }
-    }
-
     public class Transform : DependencyObject { }
     public class ScaleTransform : Transform
     {

@@ -18,7 +18,6 @@ namespace System.Windows
     public enum TextWrapping { NoWrap, Wrap }
     public enum TextAlignment { Center, Left, Right, Justify }
     public enum FlowDirection { LeftToRight, RightToLeft }
-    public enum FontStyles { Normal, Italic }
 
     public struct Thickness
     {
