@@ -16,7 +16,7 @@ namespace Tests
         {
             var host = Phone.Start("004_FIT");
             Assert.Contains("Načítání…", host.Screen());
-            Assert.DoesNotContain("Načítání…", host.Send("wait 3500"));
+            Assert.DoesNotContain("Načítání…", Phone.WaitWhile(host, "Načítání…"));
             return host;
         }
 

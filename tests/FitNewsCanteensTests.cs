@@ -22,7 +22,7 @@ namespace Tests
         private static PhoneHost Open(string section)
         {
             var host = Phone.Start("004_FIT");
-            host.Send("wait 3500");
+            Phone.WaitWhile(host, "Načítání…");
             host.Send("tap " + section);
             return host;
         }
@@ -31,7 +31,7 @@ namespace Tests
         {
             var host = Open("Aktuality");
             host.Send("appbar Refresh");
-            host.Send("wait 6000");
+            Phone.WaitWhile(host, "[progress]");
             return host;
         }
 
@@ -48,7 +48,7 @@ namespace Tests
             var screen = host.Send("appbar Refresh");
             Assert.Contains("[progress]", screen);
             Assert.DoesNotContain("- Den otevřených dveří", screen);
-            screen = host.Send("wait 6000");
+            screen = Phone.WaitWhile(host, "[progress]");
             Assert.DoesNotContain("[progress]", screen);
             Assert.Contains("- Den otevřených dveří | ", screen);
             foreach (var n in new[] { 1, 2, 3, 4, 5 })
@@ -58,7 +58,7 @@ namespace Tests
             int port = server.Port;
             server.Stop();
             host.Send("appbar Refresh");
-            screen = host.Send("wait 6000");
+            screen = Phone.WaitWhile(host, "[progress]");
             server = WebServer.Start(port);
             Assert.Contains("- Nová jídelna v areálu kolejí", screen);
         }
@@ -86,7 +86,7 @@ namespace Tests
             var host = Refreshed();
             File.Delete(Directory.GetFiles(host.Storage, "Aktuality knihovny.xml", SearchOption.AllDirectories).Single());
             host.Send("start");
-            host.Send("wait 3500");
+            Phone.WaitWhile(host, "Načítání…");
             var screen = host.Send("tap Aktuality");
             Assert.Contains("Aktuality knihovny neobsahuje žádne údaje", screen);
             Assert.Contains("FIT RSS: fakultní studijní [knihovna]", screen);
@@ -100,7 +100,7 @@ namespace Tests
         {
             var host = Open("Menzy");
             host.Send("tap Stravovací provoz 18");
-            var screen = host.Send("wait 3000");
+            var screen = Phone.WaitWhile(host, "[progress]");
             Assert.Contains("- Čočková polévka | Polévka 18\n", screen);
             Assert.Contains("- Kuřecí řízek, bramborová kaše | Hlavní jídlo 72\n", screen);
             Assert.Contains("- Palačinky s tvarohem | Ostatní 35\n", screen);
@@ -114,7 +114,7 @@ namespace Tests
         {
             var host = Open("Menzy");
             host.Send("tap Stravovací provoz " + id);
-            Assert.Contains(notice, host.Send("wait 3000"));
+            Assert.Contains(notice, Phone.WaitWhile(host, "[progress]"));
         }
 
         [Fact]
@@ -129,7 +129,7 @@ namespace Tests
         {
             var host = Open("Menzy");
             host.Send("tap Stravovací provoz 18");
-            host.Send("wait 3000");
+            Phone.WaitWhile(host, "[progress]");
             var dish = ((List<Foods>)((ListBox)host.Page.FindName("listBoxFood")).ItemsSource)[1];
             Assert.Equal(("Hlavní jídlo", "72"), (dish.Type, dish.Price));
             // the first line (name and price) is cut off, leaving an empty first item

@@ -15,7 +15,7 @@ namespace Tests
         {
             var host = Phone.Start("004_FIT");
             if (monday.Length > 0) new ScheduleFeed().SaveToIso(monday.ToList(), Monday);
-            host.Send("wait 3500");
+            Phone.WaitWhile(host, "Načítání…");
             return host;
         }
 
@@ -164,7 +164,7 @@ namespace Tests
             var host = Phone.Start("004_FIT");
             var days = new[] { "Pondeli", "Uteri", "Streda", "Ctvrtek" };
             for (int d = 0; d < 4; d++) new ScheduleFeed().SaveToIso(new[] { Event("1", d.ToString()) }.ToList(), "Rozvrh-" + days[d] + ".xml");
-            host.Send("wait 3500");
+            Phone.WaitWhile(host, "Načítání…");
             host.Send("tap Rozvrh");
             var rows = new[] { "Matematika A101 přednáška sudý týden", "Matematika A101|přednáška sudý týden", "Matematika|A101|přednáška sudý týden", "Matematika|A101|přednáška|sudý týden" };
             var lists = new[] { "mondayList", "tuesdayList", "wednesdayList", "thursdayList" };

@@ -17,5 +17,13 @@ namespace Tests
             Directory.CreateDirectory(storage);
             return PhoneHost.Start(part, storage);
         }
+
+        /// <summary>Lets time pass in short steps while the screen shows this text (a worker's splash or progress), for at most about 15 s; returns the last screen.</summary>
+        public static string WaitWhile(PhoneHost host, string text)
+        {
+            var screen = host.Send("wait 100");
+            for (int i = 0; i < 150 && screen.Contains(text); i++) screen = host.Send("wait 100");
+            return screen;
+        }
     }
 }

@@ -24,9 +24,7 @@ namespace Tests
         /// <summary>Waits until the list has loaded (the worker may take a while on a busy machine).</summary>
         private static string Load(PhoneHost host)
         {
-            var screen = host.Send("wait 1000");
-            for (int i = 0; i < 30 && screen.Contains("[progress]"); i++) screen = host.Send("wait 300");
-            return screen;
+            return Phone.WaitWhile(host, "[progress]");
         }
 
         private static IList<uint> Pids(PhoneHost host) { return (IList<uint>)typeof(MainPage).GetField("ListProcessId", Private).GetValue(host.Page); }
