@@ -78,6 +78,15 @@ namespace Tests
         }
 
         [Fact]
+        public void EveryPromptHasABodyOfItsOwn()
+        {
+            var first = new MyPrompt();
+            var second = new MyPrompt();
+            first.Body.Children.Add(new TextBlock { Text = "one" });
+            Assert.Empty(second.Body.Children);
+        }
+
+        [Fact]
         public void SetBodyReplacesTheBodyKeepingTheTitle()
         {
             var prompt = new MyPrompt { Title = "T" };

@@ -50,15 +50,17 @@ namespace Tests
             h.Send("tap " + a);
             h.Send("tap _");
             var screen = h.Send("tap ↵");
-            var text = "h" + b + "i" + a + " \n";
+            var text = "h" + b + a + " \ni";
             Assert.Equal(text, Box(h, "Body").Text);
             Assert.Contains("Count: " + text.Length, screen);
             h.Send("tap <");
             h.Send("tap <");
-            Assert.Contains("Count: " + (text.Length - 2 - a.Length), h.Send("tap <"));
+            Assert.Contains("Count: " + (text.Length - 3), h.Send("tap <"));
             Box(h, "Body").Select(1, b.Length);
             h.Send("tap <");
-            Assert.Equal("hi", Box(h, "Body").Text);
+            Assert.Equal("h" + a, Box(h, "Body").Text);
+            h.Send("tap <");
+            Assert.Equal("h", Box(h, "Body").Text);
         }
 
         [Fact]
@@ -170,6 +172,20 @@ namespace Tests
             h.Send("answer cancel");
             System.Windows.Deployment.Current.Dispatcher.BeginInvoke(() => throw new System.InvalidOperationException("again"));
             Assert.DoesNotContain("EmailComposeTask", h.Send("wait 0"));
+        }
+
+        [Fact]
+        public void E10_AFailedNavigationGoesBackToTheMainPageAndAFailingMainPageIsReported()
+        {
+            var h = Start();
+            h.Frame.Navigate(new System.Uri("/Missing.xaml", System.UriKind.Relative));
+            var screen = h.Send("wait 0");
+            Assert.DoesNotContain("unexpected error", screen);
+            Assert.Equal("/MainPage.xaml", h.Frame.CurrentSource.OriginalString);
+            // Damaged favourites make the main page itself fail: reported once, not retried for ever.
+            h.Send("close");
+            Settings.SetValue("EMO_FAVORS_KEY", "a,x,");
+            Assert.Contains("Do you want to report it?", h.Send("start"));
         }
 
         [Fact]

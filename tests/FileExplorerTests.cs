@@ -1,4 +1,5 @@
 using System.IO;
+using System.Linq;
 using PhoneStandIn;
 using Xunit;
 
@@ -101,6 +102,9 @@ namespace Tests
             Assert.Contains("* launcher: opens C:\\Data\\Users\\PUBLIC\\big.bin", host.Send("doubletap big.bin"));
             host.Send("pivot 1");
             Assert.Contains("XAP packages can't be opened here.", host.Send("doubletap game.xap"));
+            File.Delete(d + "card.txt");
+            Assert.Contains("message box: Error: The file was not found.", host.Send("doubletap card.txt"));
+            Assert.True(host.IsRunning);
         }
 
         [Fact]
@@ -134,6 +138,29 @@ namespace Tests
             Send("tap Music", "appbar copy", "pivot 1", "appbar paste");
             Assert.Equal("s", File.ReadAllText(d + "Music/song.mp3"));
             Assert.True(File.Exists(d + "Music/other.mp3") && File.Exists(d + "Music/Rock/r.mp3"));
+        }
+
+        [Fact]
+        public void AFolderIsNotPastedIntoItselfOrItsSubfolder()
+        {
+            Start();
+            Assert.Contains("Error: The destination folder is a subfolder of the source folder.", Send("tap Music", "appbar copy", "doubletap Music", "doubletap Rock", "appbar paste"));
+            Assert.Equal(new[] { c + "Music/Rock/r.mp3" }, Directory.GetFileSystemEntries(c + "Music/Rock"));
+            Assert.Contains("Error: The destination folder", Send("back", "appbar paste"));
+            Assert.Contains("Error: The destination folder", Send("back", "tap Music", "appbar cut", "doubletap Music", "appbar paste"));
+            Assert.Equal(new[] { c + "Music/Rock", c + "Music/song.mp3" }, Directory.GetFileSystemEntries(c + "Music").OrderBy(e => e));
+        }
+
+        [Fact]
+        public void ARootTypedWithSlashesKeepsWholePaths()
+        {
+            Start();
+            Send("appbar set root folder", "type Root folder C:/Data/Users/PUBLIC", "tap ok");
+            Send("tap Music", "appbar copy", "pivot 1", "appbar paste");
+            Assert.True(File.Exists(d + "Music/Rock/r.mp3"));
+            Send("pivot 0", "doubletap Music", "tap Rock", "appbar delete");
+            Assert.False(Directory.Exists(c + "Music/Rock"));
+            Assert.True(File.Exists(c + "Music/song.mp3") && File.Exists(c + "big.bin"));
         }
 
         [Fact]

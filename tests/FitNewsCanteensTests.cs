@@ -118,6 +118,19 @@ namespace Tests
         }
 
         [Fact]
+        public void F3_AFailedDownloadShowsItsErrorAndHidesTheProgress()
+        {
+            var host = Open("Menzy");
+            int port = server.Port;
+            server.Stop();
+            host.Send("tap Stravovací provoz 18");
+            var screen = Phone.WaitWhile(host, "[progress]");
+            server = WebServer.Start(port);
+            Assert.True(host.IsRunning);
+            Assert.Contains("Connection refused", screen);
+        }
+
+        [Fact]
         public void EveryCharacterAbove127BecomesAnEntity()
         {
             var convert = typeof(RssFIT).GetMethod("ConvertExtendedASCII", BindingFlags.NonPublic | BindingFlags.Static);

@@ -105,7 +105,7 @@ namespace Tests
             Assert.Contains("  " + Environment.MachineName + "\n", prompt);
             Assert.Contains("CPU Core: " + Environment.ProcessorCount, prompt);
             Assert.Contains("App Available: 150 MB", prompt);
-            Assert.Matches(@"System uptime: \d\d:\d\d:\d\d", prompt);
+            Assert.Matches(@"System uptime: \d+d \d\d:\d\d:\d\d", prompt);
         }
 
         [Fact]

@@ -79,10 +79,14 @@ namespace Emoji
         // Code to execute if a navigation fails
         private void RootFrame_NavigationFailed(object sender, NavigationFailedEventArgs e)
         {
+            // A failing main page is left to the unhandled-exception handler: going back to it
+            // would fail again, over and over.
+            if (e.Uri.OriginalString == "/MainPage.xaml")
+                return;
             // Marking the failure handled and going back to the main page keeps a bad navigation
             // from ending the app.
             e.Handled = true;
-            ((NavigationService)sender).Navigate(new Uri("/MainPage.xaml", UriKind.RelativeOrAbsolute));
+            ((PhoneApplicationFrame)sender).Navigate(new Uri("/MainPage.xaml", UriKind.RelativeOrAbsolute));
         }
 
         //Processing of exceptions that are not caught

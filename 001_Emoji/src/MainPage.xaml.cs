@@ -186,7 +186,7 @@ namespace Emoji
 
                 TextBlock el = this.Emojis.Children[0] as TextBlock;
                 // Measured during construction, before layout, so the sizes read here may still be
-                // zero.
+                // zero; a press measures the pressed cell again.
                 big.CenterX = el.ActualWidth / 2;
                 big.CenterY = el.ActualHeight / 2;
                 big.ScaleX = 2;
@@ -209,12 +209,16 @@ namespace Emoji
         void element_MouseEnter(object sender, MouseEventArgs e)
         {
             TextBlock element = sender as TextBlock;
+            big.CenterX = element.ActualWidth / 2;
+            big.CenterY = element.ActualHeight / 2;
             element.RenderTransform = big;
         }
 
         void element_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
             TextBlock element = sender as TextBlock;
+            big.CenterX = element.ActualWidth / 2;
+            big.CenterY = element.ActualHeight / 2;
             element.RenderTransform = big;
         }
 
@@ -240,9 +244,11 @@ namespace Emoji
                 }
                 else
                 {
-                    // Setting Text resets the caret, so repeated taps do not keep inserting at the
-                    // same spot.
+                    // Setting Text resets the caret, so it is put back after the inserted text and
+                    // the next tap goes in after this one.
+                    int start = this.Body.SelectionStart;
                     this.Body.Text = (this.Body.Text.Substring(0, this.Body.SelectionStart) + text + this.Body.Text.Substring(this.Body.SelectionStart));
+                    this.Body.SelectionStart = start + text.Length;
                 }
             }
         }
@@ -462,9 +468,8 @@ namespace Emoji
             {
                 int start = Body.SelectionStart;
                 int length = Body.SelectionLength;
-                // With the caret at 0 or no selection, deletes from the end of the text, not at
-                // the caret.
-                if (start != 0 && length != 0)
+                // With no selection, deletes from the end of the text, not at the caret.
+                if (length != 0)
                 {
                     int end = start + length;
                     Body.Text = Body.Text.Substring(0, start) + (end < Body.Text.Length ? Body.Text.Substring(end) : "");
@@ -513,8 +518,10 @@ namespace Emoji
             favorities.ClearFavorities();
 
             // An empty list shows the favourites hint and blanks the grid, even when another page
-            // is shown.
+            // is shown; the favourites page then becomes the current one, so that page's button
+            // loads it again.
             ApplyFavorities(new List<string>());
+            page_element_Click(this.Pages.Children[0], null);
         }
     }
 }

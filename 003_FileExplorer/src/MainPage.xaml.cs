@@ -339,16 +339,14 @@ namespace FileExplorer
                 string name;
                 if (cut)
                 {
-                    // The flag is cleared before any copying, so if a move fails partway, a second
-                    // paste runs as a plain copy of the same list.
-                    cut = false;
-
-                    foreach (var file in copyFiles)
+                    // Each moved entry leaves the list and the flag is cleared only when all are
+                    // moved, so if a move fails partway, a second paste moves the rest.
+                    foreach (var file in copyFiles.ToList())
                     {
                         // Each entry has the form "dir/<full path>" or "file/<full path>", as
-                        // built in the tap handlers. The path itself uses backslashes, so only the
-                        // first slash is meant to separate the kind from the path.
-                        pathpart = file.Split('/');
+                        // built in the tap handlers. The path may hold slashes too, so only the
+                        // first slash separates the kind from the path.
+                        pathpart = file.Split(new[] { '/' }, 2);
                         if (pathpart[0] == "dir")
                         {
                             // Computed but not read, since CopyDirectory works out the folder name
@@ -384,7 +382,9 @@ namespace FileExplorer
                                 File.Delete(pathpart[1]);
                             }
                         }
+                        copyFiles.Remove(file);
                     }
+                    cut = false;
                     pasteItem.IsEnabled = false;
                     copyFiles.Clear();
                 }
@@ -392,7 +392,7 @@ namespace FileExplorer
                 {
                     foreach (var file in copyFiles)
                     {
-                        pathpart = file.Split('/');
+                        pathpart = file.Split(new[] { '/' }, 2);
                         if (pathpart[0] == "dir")
                         {
                             if (isInternalStorageManageMode)
@@ -435,7 +435,19 @@ namespace FileExplorer
             {
                 destfolderdir = desdir + foldername;
             }
+            // A folder pasted into itself or one of its own subfolders would copy each copied
+            // level again, and a cut would then delete its own copy.
+            if ((desdir.TrimEnd('\\') + "\\").StartsWith(srcdir + "\\"))
+            {
+                throw new IOException(FileExplorer.Resources.AppResources.APPMSG_Paste_Into_Subfolder);
+            }
             string[] filenames = Directory.GetFileSystemEntries(srcdir);
+            // The destination folder is made before any file goes in, so an empty source folder
+            // is copied too.
+            if (!Directory.Exists(destfolderdir))
+            {
+                Directory.CreateDirectory(destfolderdir);
+            }
 
             foreach (string file in filenames)// Read files & directory list under source folder
             {
@@ -456,8 +468,7 @@ namespace FileExplorer
                 {
                     string name = file.Substring(file.LastIndexOf("\\") + 1);
                     name = destfolderdir + "\\" + name;
-                    // The destination folder is created lazily, when the first file is copied into
-                    // it. An empty source folder therefore produces no folder at the destination.
+                    // The destination folder is already made above.
                     if (!Directory.Exists(destfolderdir))
                     {
                         Directory.CreateDirectory(destfolderdir);
@@ -528,7 +539,7 @@ namespace FileExplorer
                     string[] pathpart;
                     foreach (var file in selectedFiles)
                     {
-                        pathpart = file.Split('/');
+                        pathpart = file.Split(new[] { '/' }, 2);
                         if (pathpart[0] == "dir")
                         {
                             DeleteDirectory(pathpart[1]);
@@ -675,11 +686,17 @@ namespace FileExplorer
                 else
                 {
                     // Opening goes through the system file launcher. If the path cannot be
-                    // resolved or no app handles the type, the await throws an exception that
-                    // nothing here catches.
-                    var file = await Windows.Storage.StorageFile.GetFileFromPathAsync(currentDir + vfile.Name);
-                    IStorageFile istoragefile = file;
-                    await Windows.System.Launcher.LaunchFileAsync(istoragefile);
+                    // resolved or no app handles the type, the error is shown.
+                    try
+                    {
+                        var file = await Windows.Storage.StorageFile.GetFileFromPathAsync(currentDir + vfile.Name);
+                        IStorageFile istoragefile = file;
+                        await Windows.System.Launcher.LaunchFileAsync(istoragefile);
+                    }
+                    catch (Exception ex)
+                    {
+                        MessageBox.Show(FileExplorer.Resources.AppResources.APPMSG_Error + ex.Message);
+                    }
                     ReloadList();
                     return;
                 }
@@ -726,9 +743,16 @@ namespace FileExplorer
                 }
                 else
                 {
-                    var file = await Windows.Storage.StorageFile.GetFileFromPathAsync(currentDirExt + vfile.Name);
-                    IStorageFile istoragefile = file;
-                    await Windows.System.Launcher.LaunchFileAsync(istoragefile);
+                    try
+                    {
+                        var file = await Windows.Storage.StorageFile.GetFileFromPathAsync(currentDirExt + vfile.Name);
+                        IStorageFile istoragefile = file;
+                        await Windows.System.Launcher.LaunchFileAsync(istoragefile);
+                    }
+                    catch (Exception ex)
+                    {
+                        MessageBox.Show(FileExplorer.Resources.AppResources.APPMSG_Error + ex.Message);
+                    }
                 }
                 // Unlike the internal handler, this one reloads the list even after refusing a
                 // package file.

@@ -126,7 +126,7 @@ namespace FIT
             {
                 int velikost = 0;
                 one = schedul.LoadFromIso(val);
-                for (int i = 0; i < one.Count; i++)
+                for (int i = 0; i < one.Count && velikost == 0; i++)
                 {
                     // Slots are inclusive. An entry at listid 3 with duration index 1 takes slots
                     // 3 and 4. An existing entry with id 4 and duration 2 takes slots 4 to 6. The

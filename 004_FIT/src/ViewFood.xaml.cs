@@ -53,7 +53,7 @@ namespace FIT
         private void PhoneApplicationPage_Loaded(object sender, RoutedEventArgs e)
         {
             // The download runs asynchronously, so the bar is shown while it is pending.
-            // get_Foods_Prices hides it again on both of its paths.
+            // get_Foods_Prices hides it again on each of its paths.
             download_HTML();
             performanceProgressBarCustomized.Visibility = Visibility.Visible;
         }
@@ -76,6 +76,15 @@ namespace FIT
         //rozkouskování daných informací z html souboru
         private void get_Foods_Prices(object sender, DownloadStringCompletedEventArgs e)
         {
+            // A failed download has no result: the error is shown in place of the menu.
+            if (e.Error != null)
+            {
+                performanceProgressBarCustomized.Visibility = Visibility.Collapsed;
+                Info.Visibility = Visibility.Visible;
+                textblockTitle.Text = e.Error.Message;
+                return;
+            }
+
             string source = "";
             source = e.Result;
 
@@ -123,7 +132,7 @@ namespace FIT
 
             //rozkouskování jídel, typu jídla a jejich ceny
             List<Match> Typ = htmldoc.DocumentNode.Descendants("td").
-                                             Where(x => x.Attributes["class"].Value == "levy").
+                                             Where(x => x.GetAttributeValue("class", "") == "levy").
                                              Select(x => Regex.Match(x.InnerText, "[HOP]")).
                                              ToList();
 
@@ -131,14 +140,14 @@ namespace FIT
             // each must belong to the same table row. "fs." accepts any single character after
             // "fs" anywhere in the class value.
             List<string> food = htmldoc.DocumentNode.Descendants("td").
-                                             Where(x => Regex.IsMatch(x.Attributes["class"].Value, "levyjid fs.")).
+                                             Where(x => Regex.IsMatch(x.GetAttributeValue("class", ""), "levyjid fs.")).
                                              Select(x => x.InnerText).
                                              ToList();
 
             // [0-9]* matches only digits at the very start. "75 Kč" gives "75", but " 75" gives an
             // empty string.
             List<Match> Price = htmldoc.DocumentNode.Descendants("td").
-                                             Where(x => x.Attributes["class"].Value == "pravy slcen1").
+                                             Where(x => x.GetAttributeValue("class", "") == "pravy slcen1").
                                              Select(x => Regex.Match(x.InnerText, "[0-9]*")).
                                              ToList();
 

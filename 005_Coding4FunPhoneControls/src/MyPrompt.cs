@@ -12,16 +12,16 @@ namespace Coding4Fun.Phone.Controls
     /// </summary>
     public class MyPrompt : ActionPopUp<object, PopUpResult>
     {
-        public readonly DependencyProperty IsTitleVisibileProperty = DependencyProperty.Register("IsTitleVisible",
+        public static readonly DependencyProperty IsTitleVisibileProperty = DependencyProperty.Register("IsTitleVisible",
             typeof (Visibility), typeof (MyPrompt),
             new PropertyMetadata(Visibility.Visible));
 
         /// <summary>
-        /// Body dependency property
+        /// Body dependency property; each prompt gets its own grid in the constructor
         /// </summary>
         public static readonly DependencyProperty BodyProperty = DependencyProperty.Register("Body",
             typeof (MyPromptGrid), typeof (MyPrompt),
-            new PropertyMetadata(new MyPromptGrid()));
+            new PropertyMetadata((MyPromptGrid) null));
 
         public static readonly DependencyProperty ValueProperty = DependencyProperty.Register("Value",
             typeof (object), typeof (MyPrompt),
@@ -31,11 +31,11 @@ namespace Coding4Fun.Phone.Controls
             typeof (string), typeof (MyPrompt),
             new PropertyMetadata(""));
 
-        public readonly DependencyProperty IsOkVisibileProperty = DependencyProperty.Register("IsOkVisible",
+        public static readonly DependencyProperty IsOkVisibileProperty = DependencyProperty.Register("IsOkVisible",
             typeof (bool), typeof (MyPrompt),
             new PropertyMetadata(false, OnOkButtonVisibilityChanged));
 
-        public readonly DependencyProperty IsCancelVisibileProperty = DependencyProperty.Register("IsCancelVisible",
+        public static readonly DependencyProperty IsCancelVisibileProperty = DependencyProperty.Register("IsCancelVisible",
             typeof (bool), typeof (MyPrompt),
             new PropertyMetadata(false, OnCancelButtonVisibilityChanged));
 
@@ -44,6 +44,8 @@ namespace Coding4Fun.Phone.Controls
 
         public MyPrompt()
         {
+            Body = new MyPromptGrid();
+
             _okButton = new RoundButton();
             _okButton.Click += ok_Click;
             ActionPopUpButtons.Add(_okButton);

@@ -293,7 +293,7 @@ namespace Process.Viewer.WP8
                 /* 13 */ FormatByteSizeToStr(TotalPageFile_ull),
                 /* 14 */ FormatByteSizeToStr(TotalAvailPageFile_ull),
                 /* 15 */ FormatByteSizeToStr((ulong)DeviceStatus.ApplicationMemoryUsageLimit),
-                /* 16 */ String.Format("{1:00}:{2:00}:{3:00}", SystemUptimeDays, SystemUptimeHour, SystemUptimeMin, SystemUptimeSec));
+                /* 16 */ String.Format("{0}d {1:00}:{2:00}:{3:00}", SystemUptimeDays, SystemUptimeHour, SystemUptimeMin, SystemUptimeSec));
             SysInfo.Show();
         }
 
@@ -308,12 +308,14 @@ namespace Process.Viewer.WP8
             String GetGpuInfo = SystemUtils.GetGpuNameAndMemoryInfo(out GpuMemRam_u, out GpuMemRamShared_u);
             // A dedicated GPU memory size of zero is shown as "Shared Only" instead of "0".
             String GetGpuMemInfo = GpuMemRam_u == 0 ? "Shared Only" : FormatByteSizeToStr(GpuMemRam_u);
+            // The store is released when the handler ends.
+            using IsolatedStorageFile Store = IsolatedStorageFile.GetUserStoreForApplication();
             /* */
             string HardwareInfo = string.Format(AppResources.HardwareInformation, SystemUtils.GetCpuName(), SystemUtils.GetCpuSpeedMhz() + " MHz (~" + (SystemUtils.GetCpuSpeedMhz() / 1000D).ToString("#.#") + " Ghz)", 
             SystemUtils.GetCpuCoreNum().ToString(),
             FormatByteSizeToStr(L1Cache_u), FormatByteSizeToStr(L2Cache_u), 
             FormatByteSizeToStr(TotalRam_ull),
-            FormatByteSizeToStr((ulong)IsolatedStorageFile.GetUserStoreForApplication().AvailableFreeSpace),
+            FormatByteSizeToStr((ulong)Store.AvailableFreeSpace),
             GetGpuInfo, GetGpuMemInfo, FormatByteSizeToStr(GpuMemRamShared_u), ConvertD3DFeatureLevelToStr((Int32)SystemUtils.GetGpuDxFeatureLevel()), new Content().ActualHeight.ToString() + " × " + new Content().ActualWidth.ToString());
             MessagePrompt SysInfo = new MessagePrompt();
             SysInfo.Title = DeviceStatus.DeviceManufacturer + " " + SystemUtils.GetPhoneModelName();
@@ -431,7 +433,9 @@ namespace Process.Viewer.WP8
                 }
                 else
                 {
-                    // This is shown when either the process or its token cannot be opened.
+                    // This is shown when either the process or its token cannot be opened; a
+                    // process handle that did open is released.
+                    Handle.Dispose();
                     MessageBox.Show(AppResources.ErrOpenProcessInfo, "ERROR!", MessageBoxButton.OK);
                 }
             }

@@ -205,6 +205,15 @@ namespace FileExplorer.Resources {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to The destination folder is a subfolder of the source folder..
+        /// </summary>
+        public static string APPMSG_Paste_Into_Subfolder {
+            get {
+                return ResourceManager.GetString("APPMSG_Paste_Into_Subfolder", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to Enter the full path of the new root folder, such as C:\Data\Users\PUBLIC.
         /// </summary>
         public static string EditRootFolder {

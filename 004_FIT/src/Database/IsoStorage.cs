@@ -16,7 +16,8 @@ namespace FIT.Database
         /// </summary>
         public void SaveDatabase()
         {
-            IsolatedStorageFile storage = IsolatedStorageFile.GetUserStoreForApplication();
+            // The store is released when the method ends, also when the copy throws.
+            using IsolatedStorageFile storage = IsolatedStorageFile.GetUserStoreForApplication();
             if (!storage.DirectoryExists("FIT"))
             {
                 storage.CreateDirectory("FIT");

@@ -34,8 +34,13 @@ namespace System.Windows
         public PropertyMetadata Metadata { get; private set; }
         internal bool Inherits;
 
+        // As on the phone, a name is registered once for its owner type.
+        static readonly HashSet<(Type, string)> Registered = new HashSet<(Type, string)>();
+
         public static DependencyProperty Register(string name, Type propertyType, Type ownerType, PropertyMetadata typeMetadata)
         {
+            lock (Registered)
+                if (!Registered.Add((ownerType, name))) throw new ArgumentException("'" + name + "' property was already registered by '" + ownerType.Name + "'.");
             return new DependencyProperty { Name = name, PropertyType = propertyType, OwnerType = ownerType, Metadata = typeMetadata };
         }
 
