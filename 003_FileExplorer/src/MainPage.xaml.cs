@@ -453,26 +453,14 @@ namespace FileExplorer
             {
                 if (Directory.Exists(file))
                 {
-                    // Subfolders are created before the recursive call. Passing destfolderdir as
-                    // the new destination makes the recursion nest the subfolder under it by its
-                    // own name.
-                    string currentdir = destfolderdir + "\\" + file.Substring(file.LastIndexOf("\\") + 1);
-                    if (!Directory.Exists(currentdir))
-                    {
-                        Directory.CreateDirectory(currentdir);
-                    }
-
+                    // Passing destfolderdir as the new destination makes the recursion make the
+                    // subfolder under it by its own name.
                     CopyDirectory(file, destfolderdir);
                 }
                 else
                 {
                     string name = file.Substring(file.LastIndexOf("\\") + 1);
                     name = destfolderdir + "\\" + name;
-                    // The destination folder is already made above.
-                    if (!Directory.Exists(destfolderdir))
-                    {
-                        Directory.CreateDirectory(destfolderdir);
-                    }
                     File.Copy(file, name, true);
                 }
             }
