@@ -26,7 +26,7 @@ namespace Tests
         }
 
         [Fact]
-        public void E1_StartShowsPageOneThePageButtonsAndTheCount()
+        public void StartShowsPageOneThePageButtonsAndTheCount()
         {
             var h = Start();
             var screen = h.Screen();
@@ -38,7 +38,7 @@ namespace Tests
         }
 
         [Fact]
-        public void E2_EmojiGoInAtTheCaretAndBackDeletes()
+        public void EmojiGoInAtTheCaretAndBackDeletes()
         {
             var h = Start();
             string a = Cell(h, 0), b = Cell(h, 1);
@@ -64,7 +64,7 @@ namespace Tests
         }
 
         [Fact]
-        public void E3_PagesAndTheFavouritesPage()
+        public void PagesAndTheFavouritesPage()
         {
             var h = Start();
             string first = Cell(h, 0);
@@ -85,7 +85,7 @@ namespace Tests
         }
 
         [Fact]
-        public void E4_FavouritesLastAndClear()
+        public void FavouritesLastAndClear()
         {
             var h = Start();
             string a = Cell(h, 0);
@@ -104,7 +104,7 @@ namespace Tests
         }
 
         [Fact]
-        public void E5_ChosenNumbersAreAppendedToTo()
+        public void ChosenNumbersAreAppendedToTo()
         {
             var h = Start();
             Assert.Contains("* task: PhoneNumberChooserTask", h.Send("tap +"));
@@ -114,7 +114,7 @@ namespace Tests
         }
 
         [Fact]
-        public void E6_SendCopyClearAndHideKeyboard()
+        public void SendCopyClearAndHideKeyboard()
         {
             var h = Start();
             h.Send("type To 555");
@@ -131,7 +131,7 @@ namespace Tests
         }
 
         [Fact]
-        public void E7_RateFeedbackShareAndStorePages()
+        public void RateFeedbackShareAndStorePages()
         {
             var h = Start();
             Assert.Contains("* task: MarketplaceReviewTask", h.Send("appbar rate"));
@@ -144,7 +144,7 @@ namespace Tests
         }
 
         [Fact]
-        public void E8_TheAdShowsAndTheRatingPromptComesAtTheFifthLaunch()
+        public void TheAdShowsAndTheRatingPromptComesAtTheFifthLaunch()
         {
             var h = Start();
             for (int launch = 1; launch < 5; launch++)
@@ -160,7 +160,7 @@ namespace Tests
         }
 
         [Fact]
-        public void E9_ACrashAsksToReportItAndTheAppStays()
+        public void ACrashAsksToReportItAndTheAppStays()
         {
             var h = Start();
             System.Windows.Deployment.Current.Dispatcher.BeginInvoke(() => throw new System.InvalidOperationException("boom"));
@@ -175,7 +175,7 @@ namespace Tests
         }
 
         [Fact]
-        public void E10_AFailedNavigationGoesBackToTheMainPageAndAFailingMainPageIsReported()
+        public void AFailedNavigationGoesBackToTheMainPageAndAFailingMainPageIsReported()
         {
             var h = Start();
             h.Frame.Navigate(new System.Uri("/Missing.xaml", System.UriKind.Relative));

@@ -26,7 +26,7 @@ namespace Tests
         }
 
         [Fact]
-        public void F1_BrowsesInternalStorage()
+        public void BrowsesInternalStorage()
         {
             var screen = Start();
             Assert.Contains("C:\\Data\\Users\\PUBLIC\\\n- big.bin | 1.50 MB\n- Music | Folder", screen);
@@ -40,7 +40,7 @@ namespace Tests
         }
 
         [Fact]
-        public void F2_BrowsesTheMemoryCard()
+        public void BrowsesTheMemoryCard()
         {
             Start();
             Assert.Contains("D:\\\n- card.txt | 0.00 MB\n- Docs | Folder", host.Send("pivot 1"));
@@ -49,7 +49,7 @@ namespace Tests
         }
 
         [Fact]
-        public void F3_CopiesAndCutsFilesAndFolders()
+        public void CopiesAndCutsFilesAndFolders()
         {
             Assert.Contains("(paste - disabled)", Start());
             Assert.Contains("Nothing is selected.", host.Send("appbar copy"));
@@ -71,7 +71,7 @@ namespace Tests
         }
 
         [Fact]
-        public void F4_DeletesAfterConfirmation()
+        public void DeletesAfterConfirmation()
         {
             Start();
             host.Send("tap Music");
@@ -85,7 +85,7 @@ namespace Tests
         }
 
         [Fact]
-        public void F5_SetsTheRootFolder()
+        public void SetsTheRootFolder()
         {
             Start();
             Assert.Contains("No path was entered.", Send("appbar set root folder", "tap ok"));
@@ -95,7 +95,7 @@ namespace Tests
         }
 
         [Fact]
-        public void F6_OpensFilesButNotXap()
+        public void OpensFilesButNotXap()
         {
             Start();
             File.WriteAllText(d + "game.xap", "x");
@@ -108,7 +108,7 @@ namespace Tests
         }
 
         [Fact]
-        public void F7_RefreshesShowsAboutAndExits()
+        public void RefreshesShowsAboutAndExits()
         {
             Start();
             File.WriteAllText(c + "new.txt", "n");
@@ -120,7 +120,7 @@ namespace Tests
         }
 
         [Fact]
-        public void F8_AFolderThatCannotBeListedShowsTheError()
+        public void AFolderThatCannotBeListedShowsTheError()
         {
             Start();
             var screen = Send("appbar set root folder", "type Root folder C:\\Nowhere", "tap ok");

@@ -36,13 +36,13 @@ namespace Tests
         }
 
         [Fact]
-        public void R1_NothingStoredAsksToLoadFirst()
+        public void NothingStoredAsksToLoadFirst()
         {
             Assert.Contains("message box: Nejprve třeba nahrát informace pomocí tlačítka Reload!", string.Join("\n", Open("Aktuality").Log));
         }
 
         [Fact]
-        public void R2_RefreshShowsTheSixFeedsAndKeepsThemWhenTheDownloadFails()
+        public void RefreshShowsTheSixFeedsAndKeepsThemWhenTheDownloadFails()
         {
             var host = Open("Aktuality");
             var screen = host.Send("appbar Refresh");
@@ -64,7 +64,7 @@ namespace Tests
         }
 
         [Fact]
-        public void R3_AnArticleShowsItsBodyAndLocksThePage()
+        public void AnArticleShowsItsBodyAndLocksThePage()
         {
             var host = Refreshed();
             host.Send("pivot 4");
@@ -81,7 +81,7 @@ namespace Tests
         }
 
         [Fact]
-        public void R4_AFeedNotStoredIsNamedAndViewReloadsTheStoredOnes()
+        public void AFeedNotStoredIsNamedAndViewReloadsTheStoredOnes()
         {
             var host = Refreshed();
             File.Delete(Directory.GetFiles(host.Storage, "Aktuality knihovny.xml", SearchOption.AllDirectories).Single());
@@ -96,7 +96,7 @@ namespace Tests
         }
 
         [Fact]
-        public void F1_ACanteenListsItsDishesAndExpandsOne()
+        public void ACanteenListsItsDishesAndExpandsOne()
         {
             var host = Open("Menzy");
             host.Send("tap Stravovací provoz 18");
@@ -110,7 +110,7 @@ namespace Tests
         [Theory]
         [InlineData("19", "Stravovací provoz je zavřený.\nDoba provozů: \n PO-ČT:  7:00-19:00")]
         [InlineData("20", "Stravovací provoz nezveřejnil aktuální nabídku.")]
-        public void F2_AClosedOrUnpublishedCanteenShowsItsNotice(string id, string notice)
+        public void AClosedOrUnpublishedCanteenShowsItsNotice(string id, string notice)
         {
             var host = Open("Menzy");
             host.Send("tap Stravovací provoz " + id);
@@ -118,7 +118,7 @@ namespace Tests
         }
 
         [Fact]
-        public void F3_AFailedDownloadShowsItsErrorAndHidesTheProgress()
+        public void AFailedDownloadShowsItsErrorAndHidesTheProgress()
         {
             var host = Open("Menzy");
             int port = server.Port;

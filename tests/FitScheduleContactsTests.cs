@@ -38,7 +38,7 @@ namespace Tests
         private static ListBox List(PhoneHost host, string name) { return (ListBox)host.Page.FindName(name); }
 
         [Fact]
-        public void S1_FiveDaysOf14RowsWithTheStoredEventSpreadInItsColour()
+        public void FiveDaysOf14RowsWithTheStoredEventSpreadInItsColour()
         {
             var host = Start();
             new ScheduleFeed().SaveToIso(new[] { Event("2", "3") }.ToList(), "Rozvrh-Uteri.xml");
@@ -56,7 +56,7 @@ namespace Tests
         }
 
         [Fact]
-        public void S2_AddChecksTheRowAndTheFieldsThenShowsTheEvent()
+        public void AddChecksTheRowAndTheFieldsThenShowsTheEvent()
         {
             var host = Start(Event("4", "1"));
             host.Send("tap Rozvrh");
@@ -85,7 +85,7 @@ namespace Tests
         }
 
         [Fact]
-        public void S3_CancelOnAnyRowRemovesTheWholeEvent()
+        public void CancelOnAnyRowRemovesTheWholeEvent()
         {
             var host = Start(Event("2", "2"), Event("6", "0"));
             host.Send("tap Rozvrh");
@@ -98,7 +98,7 @@ namespace Tests
         }
 
         [Fact]
-        public void C1_AGroupListsItsContacts()
+        public void AGroupListsItsContacts()
         {
             var host = Start();
             var screen = host.Send("tap Kontakty");
@@ -112,7 +112,7 @@ namespace Tests
         }
 
         [Fact]
-        public void C2_SearchOffersMatchesInAnyCaseAndSelectsTheChosenContact()
+        public void SearchOffersMatchesInAnyCaseAndSelectsTheChosenContact()
         {
             var host = Start();
             host.Send("tap Kontakty");
@@ -126,7 +126,7 @@ namespace Tests
         }
 
         [Fact]
-        public void C3_EmailAndCallTheSelectedContactWithOrWithoutAPrefix()
+        public void EmailAndCallTheSelectedContactWithOrWithoutAPrefix()
         {
             var host = Start();
             host.Send("tap Kontakty");
