@@ -59,9 +59,9 @@ namespace Emoji
         private void LoadEmojis(string emojistr, int page)
         {
             byte[] emojis = System.Convert.FromBase64String(emojistr);
-            int COLSPERPAGE = NUM_ROWS * NUM_COLS;
-            // One slot is 4 bytes, so this is the count of emoji, not of pages.
-            int numpages = (emojis.Length / 4);
+            int CELLSPERPAGE = NUM_ROWS * NUM_COLS;
+            // One slot is 4 bytes.
+            int numemojis = (emojis.Length / 4);
 
             bool emptyfavs = false;
             if (!this.layoutadded)
@@ -85,13 +85,13 @@ namespace Emoji
 
                 //----------  pages
 
-                int numcols = numpages / COLSPERPAGE;
-                if (numpages % COLSPERPAGE > 0)
-                    numcols++;
+                int numpages = numemojis / CELLSPERPAGE;
+                if (numemojis % CELLSPERPAGE > 0)
+                    numpages++;
 
                 // One extra column for the "F" favourites button at index 0, so button index
                 // equals page number.
-                for (int i = 0; i < numcols + 1; i++)
+                for (int i = 0; i < numpages + 1; i++)
                 {
                     this.Pages.ColumnDefinitions.Add(new ColumnDefinition());
                     Button btn = new Button();
@@ -133,7 +133,7 @@ namespace Emoji
 
             // Byte offset of the first slot of the requested page: page 2 starts at 2 * 50 * 4 =
             // 400.
-            int offset = page * COLSPERPAGE * 4;
+            int offset = page * CELLSPERPAGE * 4;
 
             int start, end;
             String str = "";
