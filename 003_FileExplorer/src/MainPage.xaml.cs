@@ -349,9 +349,6 @@ namespace FileExplorer
                         pathpart = file.Split(new[] { '/' }, 2);
                         if (pathpart[0] == "dir")
                         {
-                            // Computed but not read, since CopyDirectory works out the folder name
-                            // itself.
-                            var dirname = pathpart[1].Substring(pathpart[1].LastIndexOf("\\") + 1);
                             if (isInternalStorageManageMode)
                             {
                                 CopyDirectory(pathpart[1], currentDir);
@@ -668,7 +665,6 @@ namespace FileExplorer
                 // launcher.
                 if (vfile.Name.ToLower().EndsWith(".xap"))
                 {
-                    var path = currentDir + vfile.Name;
                     MessageBox.Show(FileExplorer.Resources.AppResources.XapNotSupported);
                 }
                 else
@@ -678,8 +674,7 @@ namespace FileExplorer
                     try
                     {
                         var file = await Windows.Storage.StorageFile.GetFileFromPathAsync(currentDir + vfile.Name);
-                        IStorageFile istoragefile = file;
-                        await Windows.System.Launcher.LaunchFileAsync(istoragefile);
+                        await Windows.System.Launcher.LaunchFileAsync(file);
                     }
                     catch (Exception ex)
                     {
@@ -694,7 +689,7 @@ namespace FileExplorer
         private void StackPanel_Tap_1(object sender, System.Windows.Input.GestureEventArgs e)
         {
             var sp = sender as StackPanel;
-            var vfile = (sender as StackPanel).Tag as VisualFileInfo.Info;
+            var vfile = sp.Tag as VisualFileInfo.Info;
             // The selection key is the kind prefix, "/", and the full path. The same string has to
             // be rebuilt exactly for the Contains and Remove checks.
             if (!selectedFiles.Contains((vfile.isDirectory == true ? "dir" : "file") + '/' + currentDir + vfile.Name))
@@ -726,7 +721,6 @@ namespace FileExplorer
             {
                 if (vfile.Name.ToLower().EndsWith(".xap"))
                 {
-                    var path = currentDirExt + vfile.Name;
                     MessageBox.Show(FileExplorer.Resources.AppResources.XapNotSupported);
                 }
                 else
@@ -734,8 +728,7 @@ namespace FileExplorer
                     try
                     {
                         var file = await Windows.Storage.StorageFile.GetFileFromPathAsync(currentDirExt + vfile.Name);
-                        IStorageFile istoragefile = file;
-                        await Windows.System.Launcher.LaunchFileAsync(istoragefile);
+                        await Windows.System.Launcher.LaunchFileAsync(file);
                     }
                     catch (Exception ex)
                     {
@@ -751,7 +744,7 @@ namespace FileExplorer
         private void StackPanel_Tap_2(object sender, System.Windows.Input.GestureEventArgs e)
         {
             var sp = sender as StackPanel;
-            var vfile = (sender as StackPanel).Tag as VisualFileInfo.Info;
+            var vfile = sp.Tag as VisualFileInfo.Info;
             if (!selectedFiles.Contains((vfile.isDirectory == true ? "dir" : "file") + '/' + currentDirExt + vfile.Name))
             {
                 sp.Background = Application.Current.Resources["PhoneAccentBrush"] as Brush;
