@@ -21,7 +21,6 @@ namespace FIT
         {
             string email = "";
             IList<Contact> Mydata = null;
-            List<string> rezult = new List<string>();
             var myDB = new AppDataContext("isostore:FIT/Database/AppData.sdf");
             try
             {
@@ -42,7 +41,7 @@ namespace FIT
             {
                 if (myDB != null)
                 {
-                    ((IDisposable)myDB).Dispose();
+                    myDB.Dispose();
                 }
             }
             return email;
@@ -52,7 +51,6 @@ namespace FIT
         {
             string telefon = "";
             IList<Contact> Mydata = null;
-            List<string> rezult = new List<string>();
             var myDB = new AppDataContext("isostore:FIT/Database/AppData.sdf");
             try
             {
@@ -73,7 +71,7 @@ namespace FIT
             {
                 if (myDB != null)
                 {
-                    ((IDisposable)myDB).Dispose();
+                    myDB.Dispose();
                 }
             }
             return telefon;
@@ -88,7 +86,6 @@ namespace FIT
         {
             List<Contacts_info> list_rezult = new List<Contacts_info>();
             IList<Contact> Mydata = null;
-            List<string> rezult = new List<string>();
             var myDB = new AppDataContext("isostore:FIT/Database/AppData.sdf");
             try
             {
@@ -114,7 +111,7 @@ namespace FIT
             {
                 if (myDB != null)
                 {
-                    ((IDisposable)myDB).Dispose();
+                    myDB.Dispose();
                 }
             }
             return list_rezult;
@@ -128,7 +125,6 @@ namespace FIT
         {
             List<Contacts_info> names = new List<Contacts_info>();
             IList<Contact> Mydata = null;
-            List<string> rezult = new List<string>();
             var myDB = new AppDataContext("isostore:FIT/Database/AppData.sdf");
             try
             {
@@ -151,7 +147,7 @@ namespace FIT
             {
                 if (myDB != null)
                 {
-                    ((IDisposable)myDB).Dispose();
+                    myDB.Dispose();
                 }
             }
             return names;
@@ -188,7 +184,7 @@ namespace FIT
             {
                 if (myDB != null)
                 {
-                    ((IDisposable)myDB).Dispose();
+                    myDB.Dispose();
                 }
             }
             return names;
