@@ -65,14 +65,14 @@ namespace FIT
             lstDetailsVALLAVIA.ItemsSource = feed.Sources;
 
             // pokus o načtení RSS aktualit KAM
-            Boolean AmRss = feed.LoadFromIso("Aktuality KAM");
+            Boolean KamRss = feed.LoadFromIso("Aktuality KAM");
             lstDetailsKAM.ItemsSource = feed.Sources;
 
 
 
    
             // není načtený žádný RSS zdroj
-            if (FitRss == false && StudyRss == false && LibraryRss == false && ForeignRss == false && VallaviaRss == false && AmRss == false)
+            if (FitRss == false && StudyRss == false && LibraryRss == false && ForeignRss == false && VallaviaRss == false && KamRss == false)
             {
                 // This return skips the per-feed checks, so no pivot page is preselected.
                 MessageBox.Show("Nejprve třeba nahrát informace pomocí tlačítka Reload!");
@@ -180,7 +180,7 @@ namespace FIT
 
 
             // je načtený RSS soubor KaM
-            if (AmRss == true)
+            if (KamRss == true)
             {
             }
             // není načtený RSS soubor KaM
@@ -326,13 +326,13 @@ namespace FIT
                     lstDetailsVALLAVIA.ItemsSource = feed.Sources;
 
                     // pokus o načtení RSS aktualit KAM
-                    Boolean AmRss = feed.LoadFromIso("Aktuality KAM");
+                    Boolean KamRss = feed.LoadFromIso("Aktuality KAM");
                     lstDetailsKAM.ItemsSource = feed.Sources;
 
 
 
                     // není načtený žádný RSS zdroj
-                    if (FitRss == false && StudyRss == false && LibraryRss == false && ForeignRss == false && VallaviaRss == false && AmRss == false)
+                    if (FitRss == false && StudyRss == false && LibraryRss == false && ForeignRss == false && VallaviaRss == false && KamRss == false)
                     {
                         // Unlike the constructor, this handler does not point to an individual
                         // empty feed. It only reports the case where all six are empty.
@@ -376,13 +376,13 @@ namespace FIT
             lstDetailsVALLAVIA.ItemsSource = feed.Sources;
 
             // pokus o načtení RSS aktualit KAM
-            Boolean AmRss = feed.LoadFromIso("Aktuality KAM");
+            Boolean KamRss = feed.LoadFromIso("Aktuality KAM");
             lstDetailsKAM.ItemsSource = feed.Sources;
 
 
 
             // není načtený žádný RSS zdroj
-            if (FitRss == false && StudyRss == false && LibraryRss == false && ForeignRss == false && VallaviaRss == false && AmRss == false)
+            if (FitRss == false && StudyRss == false && LibraryRss == false && ForeignRss == false && VallaviaRss == false && KamRss == false)
             {
                 MessageBox.Show("Nejprve třeba nahrát informace pomocí tlačítka Refresh!");
                 return;
@@ -558,17 +558,17 @@ namespace FIT
             DateArticleVALLAVIA.Text = (lstDetailsVALLAVIA.SelectedItem as RssFeed).FeedDate.ToString(new System.Globalization.CultureInfo("cs-CZ"));
 
             // ořezání podivných tagů v RSS z VALLAVIA aktualit
-            string xxx = (lstDetailsVALLAVIA.SelectedItem as RssFeed).Description;
+            string description = (lstDetailsVALLAVIA.SelectedItem as RssFeed).Description;
 
             // In the regex, each '.' matches any single character. So "<!.CDATA." matches the
             // "<![CDATA[" opener, whatever the bracket characters are. The wrapper element and its
             // namespace attribute must appear exactly as written, or nothing is removed.
-            string yyy = Regex.Replace(xxx, "<content:encoded xmlns:content=\"http://purl.org/rss/1.0/modules/content/\"><!.CDATA.", "");
+            string text = Regex.Replace(description, "<content:encoded xmlns:content=\"http://purl.org/rss/1.0/modules/content/\"><!.CDATA.", "");
             // A ']' outside a character class is literal in .NET regex, so this strips the closing
             // "]]></content:encoded>" as plain text.
-            yyy = Regex.Replace(yyy, "]]></content:encoded>", "");
+            text = Regex.Replace(text, "]]></content:encoded>", "");
 
-            DetailsArticleVALLAVIA.NavigateToString(ConvertExtendedASCII(yyy));
+            DetailsArticleVALLAVIA.NavigateToString(ConvertExtendedASCII(text));
 
             RssDetailVALLAVIA.Visibility = System.Windows.Visibility.Collapsed;
             NewsDetailVALLAVIA.Visibility = System.Windows.Visibility.Visible;
