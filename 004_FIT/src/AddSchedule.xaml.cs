@@ -83,25 +83,25 @@ namespace FIT
 
             //Na základě pivotid se zjistí, za kterým dnem se má položka uložit.
             int id_path = System.Convert.ToInt32(NavigationContext.QueryString["pivotid"]);
-            string val = "";
+            string file = "";
             // pivotid 0 to 4 picks one file per weekday page. Entries for each day are loaded from
             // and saved to their own file.
             switch (id_path)
             {
                 case 0:
-                    val = "Rozvrh-Pondeli.xml"; 
+                    file = "Rozvrh-Pondeli.xml"; 
                     break;
                 case 1:
-                    val = "Rozvrh-Uteri.xml"; 
+                    file = "Rozvrh-Uteri.xml"; 
                     break;
                 case 2:
-                    val = "Rozvrh-Streda.xml"; 
+                    file = "Rozvrh-Streda.xml"; 
                     break;
                 case 3:
-                    val = "Rozvrh-Ctvrtek.xml"; 
+                    file = "Rozvrh-Ctvrtek.xml"; 
                     break;
                 case 4:
-                    val = "Rozvrh-Patek.xml"; 
+                    file = "Rozvrh-Patek.xml"; 
                     break;
             }
 
@@ -122,11 +122,11 @@ namespace FIT
             List<ScheduleOne> one = new List<ScheduleOne>();
             // Null means the day has no saved entries yet, so the new entry is saved without an
             // overlap check.
-            if (schedul.LoadFromIso(val) != null)
+            if (schedul.LoadFromIso(file) != null)
             {
-                int velikost = 0;
-                one = schedul.LoadFromIso(val);
-                for (int i = 0; i < one.Count && velikost == 0; i++)
+                int overlap = 0;
+                one = schedul.LoadFromIso(file);
+                for (int i = 0; i < one.Count && overlap == 0; i++)
                 {
                     // Slots are inclusive. An entry at listid 3 with duration index 1 takes slots
                     // 3 and 4. An existing entry with id 4 and duration 2 takes slots 4 to 6. The
@@ -140,10 +140,10 @@ namespace FIT
                             if (j == l)
                             {
                                 MessageBox.Show("Události se časově překrývají!");
-                                velikost = 1;
+                                overlap = 1;
                             }
                         }
-                        if(velikost == 1)
+                        if(overlap == 1)
                         {
                             break;
                         }
@@ -151,7 +151,7 @@ namespace FIT
                 }
 
                 //Pokud nebyl nalezen žádný překryv, záznam se uloží.
-                if (velikost == 0)
+                if (overlap == 0)
                 {
                     // The duration is stored as the picker index, not as a slot count. The overlap
                     // check above depends on that same encoding.
@@ -166,7 +166,7 @@ namespace FIT
                     });
 
                     //Uložení.
-                    schedul.SaveToIso(one, val);
+                    schedul.SaveToIso(one, file);
 
                     // The page closes only after a save. When an overlap is found it stays open so
                     // the entry can be changed.
@@ -186,7 +186,7 @@ namespace FIT
                         id = NavigationContext.QueryString["listid"]
                 });
 
-                schedul.SaveToIso(one, val);
+                schedul.SaveToIso(one, file);
 
                 NavigationService.GoBack();
             }

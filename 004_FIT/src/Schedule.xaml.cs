@@ -36,7 +36,6 @@ namespace FIT
             PropertyInfo[] props = type.GetProperties();
             foreach (PropertyInfo prop in props)
             {
-                System.Windows.Media.Color propertyValue = (System.Windows.Media.Color)prop.GetValue(null, null);
                 namecolor.Add(prop.Name);
             }
         }
@@ -62,10 +61,10 @@ namespace FIT
         public void load_Schedule(string textfile)
         {
             ScheduleFeed schedule = new ScheduleFeed();
-            List<ScheduleFIT> listita = new List<ScheduleFIT>();
+            List<ScheduleFIT> rows = new List<ScheduleFIT>();
             // Hour of the current row. It advances once per row added, so time = 7 + slot number.
             int time = 7;
-            int pom = -1;
+            int count = -1;
             int duration = 0;
             
             List<ScheduleOne> listschedule = new List<ScheduleOne>();
@@ -76,9 +75,9 @@ namespace FIT
             // Number of stored events. It is zero when nothing was loaded, which skips the inner
             // search.
             if (listschedule == null)
-                pom = 0;
+                count = 0;
             else
-                pom = listschedule.Count;
+                count = listschedule.Count;
 
             for (int i = 0; i < 14; i++)
             {
@@ -92,10 +91,10 @@ namespace FIT
 
                 // An event is matched when its id equals the slot number. If several share an id,
                 // the last one wins.
-                for (int j = 0; j < pom; j++)
+                for (int j = 0; j < count; j++)
                 {
-                    int id_pomoc = Convert.ToInt32(listschedule[j].id);
-                    if (i == id_pomoc)
+                    int event_slot = Convert.ToInt32(listschedule[j].id);
+                    if (i == event_slot)
                     {
                         subject = listschedule[j].subject;
                         room = listschedule[j].room;
@@ -113,46 +112,46 @@ namespace FIT
                 // slots those rows use, so the loop resumes at slot 6.
                 if (duration > 0)
                 {
-                    int duration1 = duration + 1;
-                    if (duration1 == 4)
+                    int slots = duration + 1;
+                    if (slots == 4)
                     {
-                        listita.Add(new ScheduleFIT { StartTime = time + ":00", EndTime = time + ":50", Subject = subject, Room = "", Event_type = "", Term = "", Id = id, Color = color });
+                        rows.Add(new ScheduleFIT { StartTime = time + ":00", EndTime = time + ":50", Subject = subject, Room = "", Event_type = "", Term = "", Id = id, Color = color });
                         time++;
                         i++;
 
-                        listita.Add(new ScheduleFIT { StartTime = time + ":00", EndTime = time + ":50", Subject = "", Room = room, Event_type = "", Term = "", Id = id, Color = color });
+                        rows.Add(new ScheduleFIT { StartTime = time + ":00", EndTime = time + ":50", Subject = "", Room = room, Event_type = "", Term = "", Id = id, Color = color });
                         time++;
                         i++;
 
-                        listita.Add(new ScheduleFIT { StartTime = time + ":00", EndTime = time + ":50", Subject = "", Room = "", Event_type = event_type, Term = "", Id = id, Color = color });
+                        rows.Add(new ScheduleFIT { StartTime = time + ":00", EndTime = time + ":50", Subject = "", Room = "", Event_type = event_type, Term = "", Id = id, Color = color });
                         time++;
                         i++;
 
-                        listita.Add(new ScheduleFIT { StartTime = time + ":00", EndTime = time + ":50", Subject = "", Room = "", Event_type = "", Term = term, Id = id, Color = color });
+                        rows.Add(new ScheduleFIT { StartTime = time + ":00", EndTime = time + ":50", Subject = "", Room = "", Event_type = "", Term = term, Id = id, Color = color });
                         time++;
                     }
                     // Three rows: subject, then room, then event type with term.
-                    if (duration1 == 3)
+                    if (slots == 3)
                     {
-                        listita.Add(new ScheduleFIT { StartTime = time + ":00", EndTime = time + ":50", Subject = subject, Room = "", Event_type = "", Term = "", Id = id, Color = color });
+                        rows.Add(new ScheduleFIT { StartTime = time + ":00", EndTime = time + ":50", Subject = subject, Room = "", Event_type = "", Term = "", Id = id, Color = color });
                         time++;
                         i++;
 
-                        listita.Add(new ScheduleFIT { StartTime = time + ":00", EndTime = time + ":50", Subject = "", Room = room, Event_type = "", Term = "", Id = id, Color = color });
+                        rows.Add(new ScheduleFIT { StartTime = time + ":00", EndTime = time + ":50", Subject = "", Room = room, Event_type = "", Term = "", Id = id, Color = color });
                         time++;
                         i++;
 
-                        listita.Add(new ScheduleFIT { StartTime = time + ":00", EndTime = time + ":50", Subject = "", Room = "", Event_type = event_type, Term = term, Id = id, Color = color });
+                        rows.Add(new ScheduleFIT { StartTime = time + ":00", EndTime = time + ":50", Subject = "", Room = "", Event_type = event_type, Term = term, Id = id, Color = color });
                         time++;
                     }
                     // Two rows: subject with room, then event type with term.
-                    if (duration1 == 2)
+                    if (slots == 2)
                     {
-                        listita.Add(new ScheduleFIT { StartTime = time + ":00", EndTime = time + ":50", Subject = subject, Room = room, Event_type = "", Term = "", Id = id, Color = color });
+                        rows.Add(new ScheduleFIT { StartTime = time + ":00", EndTime = time + ":50", Subject = subject, Room = room, Event_type = "", Term = "", Id = id, Color = color });
                         time++;
                         i++;
 
-                        listita.Add(new ScheduleFIT { StartTime = time + ":00", EndTime = time + ":50", Subject = "", Room = "", Event_type = event_type, Term = term, Id = id, Color = color });
+                        rows.Add(new ScheduleFIT { StartTime = time + ":00", EndTime = time + ":50", Subject = "", Room = "", Event_type = event_type, Term = term, Id = id, Color = color });
                         time++;
                     }
                     // Reset so the next slot is not read as a continuation.
@@ -161,7 +160,7 @@ namespace FIT
                 else
                 {
                     // A single-slot or free row carries all fields together.
-                    listita.Add(new ScheduleFIT { StartTime = time + ":00", EndTime = time + ":50", Subject = subject, Room = room, Event_type = event_type, Term = term, Id = id, Color = color });
+                    rows.Add(new ScheduleFIT { StartTime = time + ":00", EndTime = time + ":50", Subject = subject, Room = room, Event_type = event_type, Term = term, Id = id, Color = color });
                     time++;
                 }
             }
@@ -171,22 +170,22 @@ namespace FIT
             switch (textfile)
             {
                     case "Rozvrh-Pondeli.xml":
-                        mondayList.ItemsSource = listita;
+                        mondayList.ItemsSource = rows;
                     break;
                     case "Rozvrh-Uteri.xml":
-                        tuesdayList.ItemsSource = listita;
+                        tuesdayList.ItemsSource = rows;
                     break;
 
                     case "Rozvrh-Streda.xml":
-                        wednesdayList.ItemsSource = listita;
+                        wednesdayList.ItemsSource = rows;
                     break;
 
                     case "Rozvrh-Ctvrtek.xml":
-                        thursdayList.ItemsSource = listita;
+                        thursdayList.ItemsSource = rows;
                     break;
 
                     case "Rozvrh-Patek.xml":
-                        fridayList.ItemsSource = listita;
+                        fridayList.ItemsSource = rows;
                     break;
             }
         }
