@@ -85,11 +85,8 @@ namespace FIT
                 return;
             }
 
-            string source = "";
-            source = e.Result;
-
             HtmlDocument htmldoc = new HtmlDocument();
-            htmldoc.LoadHtml(source);
+            htmldoc.LoadHtml(e.Result);
 
             //pokud je stravovací provoz uzavřen nebo zveřejní nabídku
             bool[] Closed = htmldoc.DocumentNode
@@ -100,7 +97,7 @@ namespace FIT
 
             // Both arrays hold one flag per paragraph in contentdiv, and only element 0 is
             // checked. A notice is recognised only if it is the whole text of the first paragraph.
-            bool[] NabidkaPro2 = htmldoc.DocumentNode
+            bool[] NotPublished = htmldoc.DocumentNode
                                         .Descendants("div")
                                         .FirstOrDefault(x => x.Id == "contentdiv")
                                         .Elements("p")
@@ -108,7 +105,7 @@ namespace FIT
 
             // Either notice hides the list and returns before any dish parsing. The progress bar
             // is hidden on this path too.
-            if (Closed[0] == true || NabidkaPro2[0] == true)
+            if (Closed[0] == true || NotPublished[0] == true)
             {
                 //info
                 listBoxFood.Visibility = Visibility.Collapsed;
@@ -170,25 +167,25 @@ namespace FIT
                 // Description holds one Match per script element, and index 1 is the second script
                 // on the page. If that script has no a[n] entry, Value is empty, so the "<b>" test
                 // fails and the dish gets no contents.
-                string pom_b = Description[1].Value;
+                string entry = Description[1].Value;
                 //nalezení informací o jídle
-                if (Regex.IsMatch(pom_b, "<b>") == true)
+                if (Regex.IsMatch(entry, "<b>") == true)
                 {
                     //vytvoření uzpůsobení okna
-                    string pom = Regex.Replace(pom_b, "a\\[[0-9]+\\] = \"<b>", "");
-                    pom = Regex.Replace(pom, "</b>", " ");
+                    string info = Regex.Replace(entry, "a\\[[0-9]+\\] = \"<b>", "");
+                    info = Regex.Replace(info, "</b>", " ");
                     // The double break must be replaced before the single one. Otherwise
                     // "<br/><br/>" would turn into two newlines.
-                    pom = Regex.Replace(pom, "<br/><br/>", "\n");
-                    pom = Regex.Replace(pom, "<br/>", "\n");
-                    pom = Regex.Replace(pom, "\"", "");
+                    info = Regex.Replace(info, "<br/><br/>", "\n");
+                    info = Regex.Replace(info, "<br/>", "\n");
+                    info = Regex.Replace(info, "\"", "");
 
                     //oddělení ceny
-                    Match pom_c = Regex.Match(pom, ".*");
-                    // pom_c is the first line of pom, up to the first newline. Removing it leaves
-                    // text starting with "\n". For "Name 75\nrice\nsalt", text is "\nrice\nsalt"
-                    // and the split gives "", "rice", "salt".
-                    text = Regex.Replace(pom, Regex.Escape(pom_c.Value), "");
+                    Match first_line = Regex.Match(info, ".*");
+                    // first_line is the first line of info, up to the first newline. Removing it
+                    // leaves text starting with "\n". For "Name 75\nrice\nsalt", text is
+                    // "\nrice\nsalt" and the split gives "", "rice", "salt".
+                    text = Regex.Replace(info, Regex.Escape(first_line.Value), "");
 
                     List<string> name_food = text.Split('\n').ToList();
 
@@ -313,9 +310,7 @@ namespace FIT
             }
 
             //layout
-            string pom = string.Format("Doba provozů: \n {0}", StrLayout);
-
-            return pom;
+            return string.Format("Doba provozů: \n {0}", StrLayout);
         }
 
         //uvolnění paměti po návratu zpět
