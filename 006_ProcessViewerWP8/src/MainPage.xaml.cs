@@ -133,11 +133,11 @@ namespace Process.Viewer.WP8
         }
 
         // CONVERT TOKEN ELEVATION NAME
-        static string ConvertElevationTypeToStrName(Int32 IoPriClass)
+        static string ConvertElevationTypeToStrName(Int32 ElevationType)
         {
             // Values 1 to 3 follow the Win32 TOKEN_ELEVATION_TYPE order; 0 or anything out of
             // range shows "N/A".
-            switch (IoPriClass)
+            switch (ElevationType)
             {
                 case 1: // TokenElevationTypeDefault
                     return AppResources.TokenElevationTypeDefault;
@@ -212,10 +212,10 @@ namespace Process.Viewer.WP8
                 // Processes that cannot be opened are skipped and appear in neither list.
                 if (ProcessUtils.Open())
                 {
-                    uint MemUsage, PageFaultCount;
+                    uint MemUsage, PageFileUsage;
                     string ExeNamePath = ProcessUtils.GetWin32Path();
-                    UInt32 ProcessId = ProcessUtils.ProcessId, PageFileUsage = 0;
-                    ProcessUtils.GetMemInfo(out MemUsage, out PageFaultCount, out PageFileUsage);
+                    UInt32 ProcessId = ProcessUtils.ProcessId, WorkingSetSize = 0;
+                    ProcessUtils.GetMemInfo(out MemUsage, out PageFileUsage, out WorkingSetSize);
                     // Processes with no Win32 path are left out of both lists, which keeps the
                     // indices aligned.
                     if (ExeNamePath.Length > 0)
@@ -237,14 +237,14 @@ namespace Process.Viewer.WP8
             }
             // This callback is queued after every item-add callback, so the progress indicator and
             // Refresh button are restored only after the list is filled.
-            base.Dispatcher.BeginInvoke((Action) (() =>
+            Dispatcher.BeginInvoke(() =>
             {
                 SystemTray.SetProgressIndicator(this, null);
                 ((ApplicationBarIconButton)MainPageAppBar.Buttons[0]).IsEnabled = true;
                 var ToastPopUp = new ToastPrompt();
                 ToastPopUp.Message = AppResources.ToastProcListLoaded;
                 ToastPopUp.Show();
-            }));
+            });
             StartUpdateList = false;
         }
 
@@ -357,7 +357,7 @@ namespace Process.Viewer.WP8
                     PpidHandle.Close();
                     PpidHandle.Dispose();
                     /* GET PROCESS INFORMATION */
-                    UInt32 MemUsage, PageFaultCount, PageFileUsage;
+                    UInt32 MemUsage, PageFileUsage, WorkingSetSize;
                     UInt64 IoReadBytesCount, IoWriteBytesCount, IoOtherBytesCount;
                     // Privilege names arrive separated by "|"; each one is put on its own indented
                     // line, so "A|B" becomes a newline, " A", a newline, " B".
@@ -367,7 +367,7 @@ namespace Process.Viewer.WP8
                     // Each part is zero padded, for example month 3 gives "03" and a one-digit
                     // year gives "000" plus that digit.
                     string TimeBoot = string.Format("{0:0000}-{1:00}-{2:00} {3:00}:{4:00}:{5:00}", YearBoot, MonthBoot, DayBoot, HourBoot, MinuteBoot, SecondBoot);
-                    Handle.GetMemInfo(out MemUsage, out PageFaultCount, out PageFileUsage);
+                    Handle.GetMemInfo(out MemUsage, out PageFileUsage, out WorkingSetSize);
                     Handle.GetIoBytes(out IoReadBytesCount, out IoWriteBytesCount, out IoOtherBytesCount);
                     // Argument positions must match the numbered placeholders in the
                     // ProcessInformation resource string.
@@ -403,11 +403,11 @@ namespace Process.Viewer.WP8
                     /* 14 START TIME */
                     TimeBoot, 
                     /* 15 WORKING SET SIZE */
-                    FormatByteSizeToStr(PageFileUsage), 
+                    FormatByteSizeToStr(WorkingSetSize), 
                     /* 16 VIRT MEM SIZE */
                     FormatByteSizeToStr(MemUsage), 
                     /* 17 PAGE FILE USAGE */
-                    FormatByteSizeToStr(PageFaultCount), 
+                    FormatByteSizeToStr(PageFileUsage), 
                     /* 18 READ BYTES COUNT */
                     FormatByteSizeToStr(IoReadBytesCount), 
                     /* 19 WRITE BYTES COUNT */
